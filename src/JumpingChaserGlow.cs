@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class JumpingChaserGlow : JumpingChaser
+{
+	private ChaserGlow glow;
+
+	protected override void updatePos()
+	{
+		base.updatePos();
+		glow.place(base.transform.position + new Vector3(0f, 0.75f, 0f));
+	}
+
+	protected override void Start2()
+	{
+		GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("Models/Space/BlobPrefab"));
+		((Renderer)gameObject.GetComponent<MeshRenderer>()).material.SetColor("_TintColor", Color.green);
+		// The glow is parented to the chaser, so it follows the chaser's transform as well as
+		// being placed explicitly.
+		glow = gameObject.AddComponent<ChaserGlow>();
+		((Component)glow).transform.SetParent(base.transform);
+	}
+}
