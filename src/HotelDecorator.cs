@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Shared by the plain, corner and stairs decorators of one hotel floor, so the spacing counters in

@@ -5,7 +5,7 @@ public class Item : MonoBehaviour
 	/// <summary>
 	/// Each axis is drawn on its own from [-a, a] degrees.
 	/// </summary>
-	public static Quaternion RandomQuaternion(float a)
+	public static Quaternion RandomQuaternion(float a = 180)
 	{
 		return Quaternion.Euler (
 			Random.Range(-a, a), Random.Range(-a, a), Random.Range(-a, a)

@@ -23,7 +23,7 @@ public class SmashableBlockerDebris {
     private Vector3 away;
     private bool both;
 
-    public SmashableBlockerDebris(Object pf, int min, int max, Vector3 a, bool b) {
+    public SmashableBlockerDebris(Object pf, int min, int max, Vector3 a, bool b = false) {
         prefab = pf;
         // The integer Range excludes its upper bound, so max+1 makes max itself possible.
         num = Random.Range(min, max+1);

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Runs the player in a process of its own on a data folder, with a script of touches. This
+/// assembly is also the host: "--pay" sets the billing stand-in to pay and "--ads" initialises the
+/// ads stand-in, each by the test's own call, before the player starts.
+/// </summary>
+public class Game {
+    public static int Main(string[] args) {
+        int i = 0;
+        for (; i < args.Length && args[i].StartsWith("--"); i++) {
+            if (args[i] == "--pay") UnityEngine.Purchasing.UnityPurchasing.SetPaysForTest(true);
+            if (args[i] == "--ads") UnityEngine.Advertisements.Advertisement.Initialize("test");
+        }
+        return Program.Main(args.Skip(i).ToArray());
+    }
+
+    public readonly string Data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+    public List<string> Lines = new List<string>();
+
+    /// <summary>Plays the script; fails on an exception line. Returns the printed lines.</summary>
+    public List<string> Play(string script, params string[] flags) {
+        ProcessStartInfo p = new ProcessStartInfo("dotnet") {
+            RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+        };
+        p.ArgumentList.Add(typeof(Game).Assembly.Location);
+        foreach (string f in flags) p.ArgumentList.Add(f);
+        p.ArgumentList.Add(Data);
+        using (Process proc = Process.Start(p)) {
+            proc.StandardInput.Write(script);
+            proc.StandardInput.Close();
+            string output = proc.StandardOutput.ReadToEnd();
+            proc.WaitForExit();
+            Assert.Equal(0, proc.ExitCode);
+            Lines = output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+        }
+        Assert.DoesNotContain(Lines, l => l.Contains("] exception "));
+        return Lines;
+    }
+
+    /// <summary>The game time of the first line that ends with the text, or -1.</summary>
+    public double At(string text) {
+        string line = Lines.FirstOrDefault(l => l.EndsWith("] " + text));
+        return line == null ? -1 : double.Parse(Regex.Match(line, @"^\[([0-9.]+)\]").Groups[1].Value,
+            System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The lines printed after the first one that ends with the text.</summary>
+    public List<string> After(string text) {
+        return Lines.SkipWhile(l => !l.EndsWith("] " + text)).Skip(1).ToList();
+    }
+
+    /// <summary>The save file's records, decoded with the game's own cipher.</summary>
+    public Dictionary<string, string> Save(string file = "state") {
+        string plain = StateCipher.Decode(File.ReadAllLines(System.IO.Path.Combine(Data, file))[0]);
+        Assert.NotNull(plain);
+        return plain.Split(';').ToDictionary(r => r.Split(':')[0], r => r.Contains(':') ? r.Substring(r.IndexOf(':') + 1) : "");
+    }
+}
