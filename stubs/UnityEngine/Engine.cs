@@ -143,6 +143,7 @@ namespace UnityEngine {
             } catch (TargetInvocationException e) {
                 Exception inner = e.InnerException ?? e;
                 Print("exception " + inner.GetType().Name + ": " + inner.Message);
+                Console.Error.WriteLine(inner);
             }
         }
 

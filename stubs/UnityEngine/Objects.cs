@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine {
     public class Object {
-        public virtual string name { get; set; }
+        public virtual string name { get; set; } = "";
 
         /// <summary>Set when a Destroy has taken effect: the object then compares equal to null.</summary>
         internal bool destroyed;
