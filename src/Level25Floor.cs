@@ -18,7 +18,7 @@ public class Level25Floor : Floor
 		Decorator s = new Level25StairsDecorator(level25Decorator);
 		// The same offset is passed by ref to every Path. Each piece starts where the one before
 		// it ended, so reordering these lines changes the whole track layout.
-		Path.Offset offset = default(Path.Offset);
+		Path.Offset offset = new Path.Offset();
 		paths.Add(new Path(ref offset, o));
 		paths.Add(new Path(ref offset, l));
 		paths.Add(new Path(ref offset, r));

@@ -13,7 +13,7 @@ public class MountainFloor : Floor
         Decorator l = new MountainLeftDecorator(mountainDecorator);
         Decorator o = new MountainPlainDecorator(mountainDecorator);
         Decorator r = new MountainRightDecorator(mountainDecorator);
-        Path.Offset offset = default(Path.Offset);
+        Path.Offset offset = new Path.Offset();
         // The string is read one character at a time: 'r' gives a right turn, 'l' a left, '-' a
         // plain piece. Any other character is skipped. The same ref offset chains every piece onto
         // the last.

@@ -20,19 +20,18 @@ public class NormalPowerupManager : PowerupManager {
 	}
 
 	public void addMedipack(Tile t, Vector3 p, Quaternion q) {
-		t.AddItem(p, q, medipack);
+		t.AddItem(p, q, medipack).AddComponent<PowerupMedipack>();
 	}
 
 	public void addX3(Tile t, Vector3 p, Quaternion q) {
-		t.AddItem(p, q, x3);
+		t.AddItem(p, q, x3).AddComponent<PowerupX3>();
 	}
 
 	public void addGiftbox(Tile t, Vector3 p, Quaternion q) {
-		t.AddItem(p, q, giftbox);
+		t.AddItem(p, q, giftbox).AddComponent<PowerupGiftbox>();
 	}
 
 	public void addStar(Tile t, Vector3 p, Quaternion q) {
-		// Stars and shields also get their behaviour component attached.
 		t.AddItem(p, q, star).AddComponent<Star>();
 	}
 

@@ -31,6 +31,7 @@ public class Powerup : Item
 		// The flare is a separate scene object, not a child, so it is destroyed by hand on pickup
 		// and in OnDestroy.
 		flare = (GameObject)Instantiate(Resources.Load("Models/Hero/FlarePrefab"));
+		flare.AddComponent<Flare>();
 		flare.transform.position = position;
 		flare.GetComponent<MeshRenderer>().material.SetColor("_TintColor", tint);
     }
