@@ -17,7 +17,7 @@ namespace UnityEngine {
         private static List<MonoBehaviour>[] receivers = new List<MonoBehaviour>[(int)Msg.Count];
         private static Dictionary<Type, MethodInfo[]> methods = new Dictionary<Type, MethodInfo[]>();
         private static List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
-        private static List<Action> later = new List<Action>();
+        private static List<KeyValuePair<Action, double>> later = new List<KeyValuePair<Action, double>>();
         private static double fixedTime;
         private static string pendingScene;
         private static TextWriter output = Console.Out;
@@ -48,8 +48,8 @@ namespace UnityEngine {
             Input.keysUp = keysUp;
         }
 
-        /// <summary>Runs an action at the start of the next frame, as an answer from outside comes.</summary>
-        internal static void Later(Action a) { later.Add(a); }
+        /// <summary>Runs an action at the start of a later frame, as an answer from outside comes.</summary>
+        internal static void Later(Action a, double seconds = 0) { later.Add(new KeyValuePair<Action, double>(a, time + seconds)); }
 
         internal static void Add(MonoBehaviour b) { unstarted.Add(b); }
 
@@ -59,9 +59,9 @@ namespace UnityEngine {
         public static void Frame() {
             float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             time += dt;
-            Action[] now = later.ToArray();
-            later.Clear();
-            foreach (Action a in now) a();
+            List<KeyValuePair<Action, double>> due = later.FindAll(l => l.Value < time);
+            later.RemoveAll(l => l.Value < time);
+            foreach (KeyValuePair<Action, double> l in due) l.Key();
             StartPending();
             fixedTime += dt;
             while (fixedTime >= Time.fixedDeltaTime - 1e-6) {

@@ -77,11 +77,12 @@ namespace UnityEngine.Purchasing {
             internal IStoreListener listener;
             public ProductCollection products { get; internal set; }
 
+            /// <summary>The store's dialog takes a second to answer.</summary>
             public void InitiatePurchase(Product product) {
                 EngineLoop.Later(() => {
                     if (pays) listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
                     else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                });
+                }, 1);
             }
         }
     }
