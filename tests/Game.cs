@@ -9,7 +9,8 @@ using Xunit;
 /// <summary>
 /// Runs the player in a process of its own on a data folder, with a script of touches. This
 /// assembly is also the host: "--pay" sets the billing stand-in to pay and "--ads" initialises the
-/// ads stand-in, each by the test's own call, before the player starts.
+/// ads stand-in, each by the test's own call, before the player starts; "--probe" prints the
+/// running level's state when the script has ended.
 /// </summary>
 public class Game {
     public static int Main(string[] args) {
@@ -18,7 +19,24 @@ public class Game {
             if (args[i] == "--pay") UnityEngine.Purchasing.UnityPurchasing.SetPaysForTest(true);
             if (args[i] == "--ads") UnityEngine.Advertisements.Advertisement.Initialize("test");
         }
-        return Program.Main(args.Skip(i).ToArray());
+        int result = Program.Main(args.Skip(i).ToArray());
+        if (args.Contains("--probe")) {
+            Level l = Level.current;
+            Console.WriteLine(FormattableString.Invariant($"probe age={l.sceneAge} step={UnityEngine.Time.fixedDeltaTime} lives={l.overlay.lives()} stars={l.overlay.starCount} holes={l.overlay.totalHoles} hero={Level.hero.tileNum} boss={Level.boss.tileNum} heroY={Level.hero.transform.position.y} relocated={l.floor.floorsRelocated} tilesPerFloor={l.floor.tilesPerFloor} floorHeight={l.floor.floorHeight} nextTile={l.floor.nextTile} suspended={(Level.suspended ? 1 : 0)}"));
+        }
+        return result;
+    }
+
+    /// <summary>The numbers of the probe's line.</summary>
+    public Dictionary<string, double> Probe() {
+        string line = Lines.Last(l => l.StartsWith("probe "));
+        return line.Split(' ').Skip(1).ToDictionary(p => p.Split('=')[0],
+            p => double.Parse(p.Split('=')[1], System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>The lines printed from the first that ends with the text up to the next one that ends with the other.</summary>
+    public List<string> Between(string from, string to) {
+        return After(from).TakeWhile(l => !l.EndsWith("] " + to)).ToList();
     }
 
     public readonly string Data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
