@@ -1,3 +1,4 @@
+using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -28,5 +29,162 @@ public class LevelTests {
         string[] segments = string.Join("\n", g.Lines).Split("] scene End");
         Assert.All(segments.Take(25), s => Assert.Contains("sound hero_impact", s.Substring(s.LastIndexOf("] scene Level"))));
         Assert.Equal(25, save["H"].Split(':').Length / 2);
+    }
+}
+
+public class RunTests {
+    static Game Run(string script, params string[] flags) {
+        Game g = new Game();
+        g.Play(Script.ToMenu + script, flags.Append("--probe").ToArray());
+        return g;
+    }
+
+    [Fact]
+    public void HoldingATouchMakesTheHeroBackUpOnlyWhileHeIsAheadOfTheBoss() {
+        Dictionary<string, double> running = Run(Script.FirstLevel + "wait 10\n").Probe();
+        Dictionary<string, double> backing = Run(Script.FirstLevel + "wait 7\nhold 0.6 0.4 3\n").Probe();
+        Assert.True(backing["hero"] < running["hero"]);
+        // Held on, he backs until the boss is at his tile, and is run over until no life is left.
+        Game held = Run(Script.FirstLevel + "wait 7\nhold 0.6 0.4 20\n");
+        Dictionary<string, double> caught = held.Probe();
+        Assert.Equal(0, caught["lives"]);
+        Assert.True(caught["hero"] >= caught["boss"]);
+        Assert.Equal(6, held.Lines.Count(l => l.EndsWith("sound hero_impact")));
+    }
+
+    [Fact]
+    public void OnDeathWithCoinsTheRunPausesAndOffersToContinueAtARisingPrice() {
+        string bought = Script.BuyCoins(1) + Script.FirstLevel;
+        // Held at the dialog's left half: the release after the death continues.
+        Game once = Run(bought + "hold 0.4 0.4 60\nwait 1\n", "--pay");
+        Dictionary<string, double> probe = once.Probe();
+        Assert.Equal(3, probe["lives"]);
+        Assert.Equal(0, probe["suspended"]);
+        Assert.Equal((180000 - 300).ToString(), once.Save()["C"]);
+        // Five continues (300, 500, 700, 900, 900), then the right half ends the run.
+        Game g = Run(bought + "wait 30\n" + string.Concat(Enumerable.Repeat("hold 0.4 0.4 30\n", 5)) + "hold 0.6 0.4 30\nwait 10\n", "--pay");
+        Assert.Equal(6, g.Between("scene Level", "scene End").Count(l => l.EndsWith("sound ask")));
+        Assert.Single(g.Between("scene Level", "scene End"), l => l.EndsWith("sound cancel"));
+        Dictionary<string, string> save = g.Save();
+        Assert.Equal(180000 - 3300 + int.Parse(save["H"].Split(':')[1]), int.Parse(save["C"]));
+    }
+
+    [Fact]
+    public void TheEndOfARunRecordsItAndANewBestShowsTheAchievement() {
+        // A first run: the End scene saves stars and holes as coins at once, then the new best
+        // shows the level's name with fireworks before the menu.
+        string run = Script.ToMenu + Script.FirstLevel + "wait 7\nhold 0.6 0.4 20\n";
+        Game g = new Game();
+        g.Play(run + "wait 2\n");
+        Assert.True(g.At("scene End") > g.At("scene School"));
+        Dictionary<string, string> save = g.Save();
+        int best = int.Parse(save["H"].Split(':')[1]);
+        Assert.True(best > 0);
+        Assert.Equal(best.ToString(), save["C"]);
+        g = new Game();
+        g.Play(run + "wait 20\n");
+        List<string> achievement = g.Between("scene Achievement", "scene Menu");
+        Assert.Equal("text Brooklyn Hotel", achievement[0].Substring(achievement[0].IndexOf(' ') + 1));
+        Assert.Contains(achievement, l => l.Contains("sound rocket"));
+    }
+
+    [Fact]
+    public void EscapeDuringARunReturnsToTheMenuAndRecordsNothing() {
+        Game g = Run(Script.FirstLevel + "wait 10\nkey Escape\nwait 3\n");
+        Assert.Equal(-1, g.At("scene End"));
+        Assert.Contains(g.After("sound cancel"), l => l.EndsWith("scene Menu"));
+        Dictionary<string, string> save = g.Save();
+        Assert.Equal("0", save["C"]);
+        Assert.False(save.ContainsKey("H"));
+    }
+}
+
+/// <summary>A long run of the space level, which the hero survives: bought, unlocked and played for 300 s.</summary>
+public class SpaceRun {
+    public readonly Game Game = new Game();
+
+    public SpaceRun() {
+        Game.Play(Script.ToMenu + Script.BuyCoins(1) + Script.ToBrowser + string.Concat(Enumerable.Repeat(Script.NextLevel, 4))
+            + Script.Unlock + Script.Play + Script.FirstSchool + Script.LevelIn + "wait 300\n", "--pay", "--probe");
+    }
+}
+
+public class SpaceRunTests : IClassFixture<SpaceRun> {
+    readonly Game g;
+    readonly List<string> run;
+
+    public SpaceRunTests(SpaceRun space) {
+        g = space.Game;
+        run = g.After("scene School").SkipWhile(l => !l.EndsWith("scene Level")).ToList();
+    }
+
+    int Count(string line) { return run.Count(l => l.EndsWith("] " + line)); }
+
+    [Fact]
+    public void PickUpsTakeEffect() {
+        Dictionary<string, double> probe = g.Probe();
+        Assert.True(Count("sound star") > 0 && probe["stars"] >= Count("sound star"));
+        // Only a medipack adds lives: the hero was never hit.
+        Assert.Equal(0, Count("sound hero_impact"));
+        Assert.Equal(9, probe["lives"]);
+        Assert.Equal(1, Count("sound shield"));
+        // The x3 sweep triples the stars ahead, which then count 3 each.
+        int x3 = run.FindIndex(l => l.EndsWith("sound tripple"));
+        Assert.EndsWith("sound powerup", run.Take(x3).Last(l => !l.Contains("sound hero_run")));
+        Assert.True(Count("sound star3") > 0);
+        // A gift box's challenge: its clock ticks, each objective met is cheered, a lapsed one fails.
+        Assert.True(Count("sound tick") > 0 && Count("sound achieve") > 0 && Count("sound failure") > 0);
+    }
+
+    [Fact]
+    public void TheFixedStepShrinksWithTheLevelsAgeAndTheWorldIsRelocatedEveryTwentyFloors() {
+        Dictionary<string, double> p = g.Probe();
+        // Updated every 64 steps: 0.02 / (1 + 1.5 * age / 480) for the age at the last update.
+        Assert.InRange(p["step"], 0.02 / (1 + 1.5 * p["age"] / 480), 0.02 / (1 + 1.5 * (p["age"] - 1) / 480));
+        Assert.True(p["relocated"] >= 20 && p["relocated"] % 20 == 0);
+        Assert.InRange(p["nextTile"] / p["tilesPerFloor"] - p["relocated"], 0, 21);
+        Assert.InRange(p["heroY"], -21 * p["floorHeight"], 0);
+    }
+}
+
+/// <summary>Rules run in this process, on the game's own classes.</summary>
+public class RuleTests {
+    static Overlay NewOverlay() {
+        State.demo = false;
+        if (Camera.main == null) EngineLoop.Placeholder("Main Camera").AddComponent<Camera>();
+        Sound.None(Sound.Fx.Glass);
+        return new Overlay();
+    }
+
+    [Fact]
+    public void HoleStreaksScoreOnAOneTwoFiveScale() {
+        Overlay o = NewOverlay();
+        int[] scores = { 0, 10, 20, 50, 100, 200, 500 };
+        for (int streak = 0; streak < scores.Length; streak++) {
+            int before = o.starCount;
+            o.FallThroughHole(Vector3.zero, streak);
+            Assert.Equal(scores[streak], o.starCount - before);
+        }
+        Assert.Equal(scores.Length, o.totalHoles);
+    }
+
+    [Fact]
+    public void LivesStartAtSixAndTheLastOneLostDueTheEndSnapshot() {
+        Overlay o = NewOverlay();
+        Assert.Equal(6, o.lives());
+        o.AddLives(3);
+        Assert.Equal(9, o.lives());
+        Level level = new GameObject().AddComponent<Level1>();
+        o.AddLives(-8);
+        Assert.Equal(0, level.snapshotDue);
+        o.AddLives(-1);
+        Assert.Equal(3, level.snapshotDue);
+        o.AddLives(-5);
+        Assert.Equal(0, o.lives());
+        State.demo = true;
+        o.AddLives(2);
+        Assert.Equal(1, o.lives());
+        State.demo = false;
+        Assert.Equal(0, o.lives());
     }
 }
