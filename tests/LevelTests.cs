@@ -9,14 +9,15 @@ public class LevelTests {
 
     [Fact]
     public void EveryLevelPlaysARunFromItsStartToTheEndScene() {
-        // Coins bought for the locked levels; each level played in the browser's order, holding a
-        // touch so that the hero backs into the boss, then declining the continue offer.
+        // Coins bought for the locked levels; each level played in the browser's order: the hero
+        // runs, then a touch is held so that he backs into the boss, then the continue offer is
+        // declined.
         string script = Script.ToMenu + Script.BuyCoins(9);
         for (int k = 0; k < releaseOrder.Length; k++) {
             script += Script.ToBrowser + string.Concat(Enumerable.Repeat(Script.NextLevel, k));
             if (State.getLevelInfo(releaseOrder[k]).price > 0) script += Script.Unlock;
             script += Script.Play + (k == 0 ? Script.FirstSchool : k == 1 ? Script.SecondSchool : "");
-            script += Script.LevelIn + "hold 0.6 0.4 140\nwait 25\n";
+            script += Script.LevelIn + "wait 15\nhold 0.6 0.4 130\nwait 25\n";
         }
         Game g = new Game();
         g.Play(script, "--pay");
@@ -25,9 +26,11 @@ public class LevelTests {
         Dictionary<string, string> save = g.Save();
         Assert.Equal(Enumerable.Range(0, 25), save["L"].Split(':').Select(int.Parse).OrderBy(i => i));
         Assert.Equal(22, save["U"].Split(':').Length);
-        // Each run: the hero was hit, and the run's best is recorded.
+        // In each run the hero fell through holes, collected stars and was hit; its best is recorded.
         string[] segments = string.Join("\n", g.Lines).Split("] scene End");
-        Assert.All(segments.Take(25), s => Assert.Contains("sound hero_impact", s.Substring(s.LastIndexOf("] scene Level"))));
+        foreach (string sound in new[] { "sound hero_hole", "sound star", "sound hero_impact" }) {
+            Assert.All(segments.Take(25), s => Assert.Contains(sound, s.Substring(s.LastIndexOf("] scene Level"))));
+        }
         Assert.Equal(25, save["H"].Split(':').Length / 2);
     }
 }
