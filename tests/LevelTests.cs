@@ -190,4 +190,11 @@ public class RuleTests {
         State.demo = false;
         Assert.Equal(0, o.lives());
     }
+
+    [Fact]
+    public void APurchaseThatNoOneWaitsForStaysPending() {
+        Store store = Store.GetInstance();
+        Assert.Equal(UnityEngine.Purchasing.PurchaseProcessingResult.Pending, store.ProcessPurchase(new UnityEngine.Purchasing.PurchaseEventArgs()));
+        Assert.False(store.buying);
+    }
 }
