@@ -92,10 +92,10 @@ namespace UnityEngine {
 
     public class TextMesh : EngineComponent {
         private string t = "";
-        /// <summary>Each change is printed, as the player shows text.</summary>
+        /// <summary>Each change is printed on one line, a line break as \n.</summary>
         public string text {
             get { return t; }
-            set { if (value != t) EngineLoop.Print("text " + value); t = value; }
+            set { if (value != t) EngineLoop.Print("text " + value.Replace("\n", "\\n")); t = value; }
         }
         public Color color = Color.white;
         public FontStyle fontStyle;

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class MenuTests {
+    const string LeftArrow = "tap 0.1 0.5\nwait 1.5\n";
+    const string RightArrow = "tap 0.9 0.5\nwait 1.5\n";
+    /// <summary>From the title room to the settings room, three rooms to the left.</summary>
+    const string ToSettings = "drag 0.2 0.5 0.8 0.5 0.3\nwait 1.5\n" + LeftArrow + LeftArrow;
+
+    /// <summary>The texts printed after the line, one letter a line joined.</summary>
+    static string Letters(IEnumerable<string> lines) {
+        return string.Concat(lines.Where(l => l.Contains("] text ") && l.Length == l.IndexOf("] text ") + 8)
+            .Select(l => l[l.Length - 1]));
+    }
+
+    /// <summary>A level's name as its globe shows it: each letter drawn with its shadow.</summary>
+    static string Globe(int level) {
+        return string.Concat(State.getLevelInfo(level).name.Select(c => "" + c + c));
+    }
+
+    static List<string> Sounds(IEnumerable<string> lines) {
+        return lines.Where(l => l.Contains("] sound ")).Select(l => l.Substring(l.IndexOf("] sound ") + 8)).ToList();
+    }
+
+    [Fact]
+    public void RoomsAreBrowsedByDraggingAndByTheArrowsOnceTheRoomHasSettled() {
+        Game g = new Game();
+        // Drag to the shop; an arrow tapped before the room settles does nothing; arrows to the
+        // credits and the settings; the leftmost room has no left arrow; back right by arrow and
+        // by dragging.
+        g.Play(Script.ToMenu + "drag 0.2 0.5 0.8 0.5 0.3\nwait 0.5\n" + LeftArrow + LeftArrow + LeftArrow + LeftArrow
+            + RightArrow + "drag 0.8 0.5 0.2 0.5 0.3\nwait 2\n");
+        Assert.Equal(new[] { "swipe_left", "swipe_left", "swipe_left", "swipe_right", "swipe_right" }, Sounds(g.After("scene Menu").Skip(1)));
+        Assert.Equal(1, g.Lines.Count(l => l.EndsWith("scene Menu")));
+    }
+
+    [Fact]
+    public void SettingsToggleSoundAndMusicAndHoldAfterARestart() {
+        Game g = new Game();
+        g.Play(Script.ToMenu + ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
+        // The sound goes off first, so neither tap's click is heard.
+        Assert.Equal(new[] { "DownMenu", "swipe_left", "swipe_left", "swipe_left" }, Sounds(g.After("scene Menu")));
+        Assert.Equal("0", g.Save()["SN"]);
+        Assert.Equal("0", g.Save()["MU"]);
+        g.Play(Script.ToMenu + ToSettings);
+        Assert.Empty(Sounds(g.Lines));
+        g.Play(Script.ToMenu + ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
+        Assert.Equal(new[] { "select", "DownMenu", "select" }, Sounds(g.After("scene Menu")));
+        Assert.Equal("1", g.Save()["SN"]);
+        Assert.Equal("1", g.Save()["MU"]);
+    }
+
+    [Fact]
+    public void TheTutorialIsToggledOnceItHasBeenSeen() {
+        Game g = new Game();
+        g.Play(Script.ToMenu + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        Assert.Equal("0", g.Save()["SC"]);
+        g.Play(Script.ToMenu + Script.FirstLevel + "key Escape\nwait 3\n" + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        Assert.Equal("2", g.Save()["SC"]);
+        g.Play(Script.ToMenu + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        Assert.Equal("1", g.Save()["SC"]);
+    }
+
+    [Fact]
+    public void TheCreditsAreShown() {
+        Game g = new Game();
+        g.Play(Script.ToMenu + "wait 20\n");
+        Assert.Contains("Idea & Design: Alex Sample", Letters(g.After("scene Menu")));
+    }
+
+    [Fact]
+    public void TheNewLevelsSignShowsWhenMoreLevelsAreReleasedThanAtTheLastStart() {
+        Game g = new Game();
+        g.Play(Script.ToMenu);
+        Assert.DoesNotContain(g.Lines, l => l.Contains("Released"));
+        Assert.Equal("25", g.Save()["LR"]);
+        File.WriteAllText(System.IO.Path.Combine(g.Data, "state"), StateCipher.Encode("Down;C:0;LR:23") + "\n");
+        g.Play(Script.ToMenu);
+        Assert.Contains(g.Lines, l => l.EndsWith("] text New levels\\nReleased"));
+        g.Play(Script.ToMenu);
+        Assert.DoesNotContain(g.Lines, l => l.Contains("Released"));
+    }
+
+    [Fact]
+    public void TheBrowserShowsOneLevelAtATimeAsALiveDemo() {
+        Game g = new Game();
+        // In: the first level; on by arrow and by dragging; back by dragging; Escape.
+        g.Play(Script.ToMenu + Script.ToBrowser + Script.NextLevel + "drag 0.8 0.5 0.2 0.5 0.3\nwait 2\n"
+            + "drag 0.2 0.5 0.8 0.5 0.3\nwait 2\nkey Escape\nwait 3\n");
+        List<string> loads = g.Lines.Where(l => l.EndsWith("scene Level") || l.EndsWith("scene Menu")).Select(l => l.Substring(l.IndexOf(' ') + 1)).ToList();
+        Assert.Equal(new[] { "scene Menu", "scene Level", "scene Level", "scene Level", "scene Level", "scene Menu" }, loads);
+        string[] shown = string.Join("\n", g.Lines).Split("] scene Level").Skip(1).Select(s => Letters(s.Split('\n'))).ToArray();
+        Assert.StartsWith(Globe(0), shown[0]);
+        Assert.StartsWith(Globe(17), shown[1]);
+        Assert.StartsWith(Globe(4), shown[2]);
+        Assert.StartsWith(Globe(17), shown[3]);
+        // Back past the first level: the menu again.
+        g.Play(Script.ToMenu + Script.ToBrowser + "drag 0.2 0.5 0.8 0.5 0.3\nwait 3\n");
+        Assert.EndsWith("scene Menu", g.Lines.Last(l => l.Contains("] scene ")));
+    }
+}
