@@ -51,12 +51,20 @@ public class Game {
         foreach (string f in flags) p.ArgumentList.Add(f);
         p.ArgumentList.Add(Data);
         using (Process proc = Process.Start(p)) {
-            proc.StandardInput.Write(script);
+            // A "#pause SECONDS" line holds the rest of the script back for that long of wall-clock
+            // time, while the player waits for its next line.
+            System.Threading.Tasks.Task<string> output = proc.StandardOutput.ReadToEndAsync();
+            foreach (string line in script.Split('\n')) {
+                if (line.StartsWith("#pause ")) {
+                    proc.StandardInput.Flush();
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(7))));
+                }
+                proc.StandardInput.WriteLine(line);
+            }
             proc.StandardInput.Close();
-            string output = proc.StandardOutput.ReadToEnd();
             proc.WaitForExit();
             Assert.Equal(0, proc.ExitCode);
-            Lines = output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
+            Lines = output.Result.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
         }
         Assert.DoesNotContain(Lines, l => l.Contains("] exception "));
         return Lines;

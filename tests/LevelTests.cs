@@ -197,4 +197,79 @@ public class RuleTests {
         Assert.Equal(UnityEngine.Purchasing.PurchaseProcessingResult.Pending, store.ProcessPurchase(new UnityEngine.Purchasing.PurchaseEventArgs()));
         Assert.False(store.buying);
     }
+
+    static void Bought(System.DateTime day, int days) {
+        State.NoAdsBoughtYear = day.Year;
+        State.NoAdsBoughtMonth = day.Month;
+        State.NoAdsBoughtDay = day.Day;
+        State.NoAdsDaysLeft = days;
+    }
+
+    static void LastAd(System.DateTime at) {
+        State.LastAdYear = at.Year;
+        State.LastAdMonth = at.Month;
+        State.LastAdDay = at.Day;
+        State.LastAdHour = at.Hour;
+        State.LastAdMinute = at.Minute;
+    }
+
+    static System.DateTime BoughtOn() {
+        return new System.DateTime(State.NoAdsBoughtYear, State.NoAdsBoughtMonth, State.NoAdsBoughtDay);
+    }
+
+    [Fact]
+    public void AdFreeDaysCountDownByCalendarDayAndAClockSetBackRestartsTheCount() {
+        System.DateTime today = System.DateTime.Now.Date;
+        LastAd(new System.DateTime(2018, 1, 1));
+        Bought(today, 3);
+        Assert.False(State.shouldShowAd());
+        Assert.Equal(3, State.NoAdsDaysLeft);
+        // Two days later one is left, counted from today.
+        Bought(today.AddDays(-2), 3);
+        Assert.False(State.shouldShowAd());
+        Assert.Equal(1, State.NoAdsDaysLeft);
+        Assert.Equal(today, BoughtOn());
+        // Past the last day none is left, and the ad is due again.
+        Bought(today.AddDays(-5), 3);
+        Assert.True(State.shouldShowAd());
+        Assert.Equal(0, State.NoAdsDaysLeft);
+        // A clock one day behind the purchase is tolerated; further back, the count restarts today.
+        Bought(today.AddDays(1), 3);
+        Assert.False(State.shouldShowAd());
+        Assert.Equal(today.AddDays(1), BoughtOn());
+        Bought(today.AddDays(3), 3);
+        Assert.False(State.shouldShowAd());
+        Assert.Equal(3, State.NoAdsDaysLeft);
+        Assert.Equal(today, BoughtOn());
+    }
+
+    [Fact]
+    public void AdFreeDaysAreBoughtWithCoinsAndExtendARunningPeriod() {
+        System.DateTime today = System.DateTime.Now.Date;
+        Bought(today.AddDays(-40), 0);
+        State.coins = 30000;
+        Assert.False(State.buyNoAds(9, 40000));
+        Assert.Equal(30000, State.coins);
+        Assert.Equal(0, State.NoAdsDaysLeft);
+        State.coins = 200000;
+        Assert.True(State.buyNoAds(9, 40000));
+        Assert.Equal(160000, State.coins);
+        Assert.Equal(9, State.NoAdsDaysLeft);
+        Assert.Equal(today, BoughtOn());
+        Assert.True(State.buyNoAds(32, 140000));
+        Assert.Equal(20000, State.coins);
+        Assert.Equal(41, State.NoAdsDaysLeft);
+    }
+
+    [Fact]
+    public void AnAdIsDueWhenMoreThanEightMinutesHavePassedOrTheClockWentBack() {
+        State.NoAdsDaysLeft = 0;
+        System.DateTime now = System.DateTime.Now;
+        LastAd(now.AddMinutes(-5));
+        Assert.False(State.shouldShowAd());
+        LastAd(now.AddMinutes(-10));
+        Assert.True(State.shouldShowAd());
+        LastAd(now.AddDays(2));
+        Assert.True(State.shouldShowAd());
+    }
 }
