@@ -70,7 +70,6 @@ namespace UnityEngine {
         public float speed = 1;
         private Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { int v; ints.TryGetValue(name, out v); return v; }
     }
 
     public class AnimationState {

@@ -155,7 +155,7 @@ namespace UnityEngine {
             set { SetParent(value); }
         }
 
-        public Transform root { get { return parentT == null ? this : parentT.root; } }
+        internal Transform root { get { return parentT == null ? this : parentT.root; } }
 
         /// <summary>Keeps the world position, rotation and scale.</summary>
         public void SetParent(Transform p) {
@@ -181,14 +181,10 @@ namespace UnityEngine {
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
 
-        public Vector3 lossyScale {
+        internal Vector3 lossyScale {
             get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
         }
 
-        public Vector3 eulerAngles {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -218,9 +214,7 @@ namespace UnityEngine {
             Vector3 d = target - position;
             if (d.magnitude > 1e-5f) rotation = Quaternion.LookRotation(d, up);
         }
-        public void LookAt(Transform target) { LookAt(target.position); }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
 
         /// <summary>A placeholder asked for a missing child adds a blank one of that name.</summary>
