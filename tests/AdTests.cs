@@ -10,22 +10,18 @@ public class AdTests {
     const string ToThirdStart = Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool
         + Script.LevelIn + Escape + Script.ToBrowser + Script.Play + "wait 3\n";
 
-    static List<string> Scenes(IEnumerable<string> lines) {
-        return lines.Where(l => l.Contains("] scene ")).Select(l => l.Substring(l.IndexOf("] scene ") + 8)).ToList();
-    }
-
     [Fact]
     public void TheCommercialPlaysAReadyAdToItsEndAndRecordsIt() {
         // Offline, the ads are never set up: no ad is ready and the level starts at once.
         Game g = new Game();
         g.Play(ToThirdStart);
-        Assert.Equal(new[] { "Commercial", "Level" }, Scenes(g.Lines).Skip(Scenes(g.Lines).LastIndexOf("Commercial")));
+        Assert.Equal(new[] { "Commercial", "Level" }, g.Scenes().Skip(g.Scenes().LastIndexOf("Commercial")));
         Assert.Equal("2018:1:1:0:0", g.Save()["LA"]);
         // Set up by the test's own call: the ad runs to its end, and its time is recorded.
         g = new Game();
         DateTime before = DateTime.Now;
         g.Play(ToThirdStart, "--ads");
-        Assert.Equal(new[] { "Commercial", "Level" }, Scenes(g.Lines).Skip(Scenes(g.Lines).LastIndexOf("Commercial")));
+        Assert.Equal(new[] { "Commercial", "Level" }, g.Scenes().Skip(g.Scenes().LastIndexOf("Commercial")));
         int[] shown = g.Save()["LA"].Split(':').Select(int.Parse).ToArray();
         DateTime at = new DateTime(shown[0], shown[1], shown[2], shown[3], shown[4], 0);
         Assert.InRange(at, before.AddMinutes(-1), DateTime.Now);
@@ -46,13 +42,13 @@ public class AdTests {
         Task leaving = Task.Run(() => back.Play(ToThirdStart + wait + "tap 0.9 0.9\nwait 3\n", "--ads"));
         await Task.WhenAll(buying, leaving);
 
-        List<string> afterPause = Scenes(buy.Lines).Skip(Scenes(buy.Lines).LastIndexOf("Commercial") + 3).ToList();
+        List<string> afterPause = buy.Scenes().Skip(buy.Scenes().LastIndexOf("Commercial") + 3).ToList();
         Assert.Equal(new[] { "Level", "AdPromo", "Shop", "Level", "AdPromo", "Level", "Menu", "Level", "Level" }, afterPause);
         Dictionary<string, string> save = buy.Save();
         DateTime today = DateTime.Now;
         Assert.Equal($"{today.Year}:{today.Month}:{today.Day}:32", save["NA"]);
         Assert.Equal((180000 - 140000).ToString(), save["C"]);
 
-        Assert.Equal(new[] { "Level", "AdPromo", "Commercial", "Level" }, Scenes(back.Lines).Skip(Scenes(back.Lines).IndexOf("Commercial") + 3));
+        Assert.Equal(new[] { "Level", "AdPromo", "Commercial", "Level" }, back.Scenes().Skip(back.Scenes().IndexOf("Commercial") + 3));
     }
 }

@@ -73,8 +73,17 @@ public class Game {
     /// <summary>The game time of the first line that ends with the text, or -1.</summary>
     public double At(string text) {
         string line = Lines.FirstOrDefault(l => l.EndsWith("] " + text));
-        return line == null ? -1 : double.Parse(Regex.Match(line, @"^\[([0-9.]+)\]").Groups[1].Value,
-            System.Globalization.CultureInfo.InvariantCulture);
+        return line == null ? -1 : Time(line);
+    }
+
+    /// <summary>The game time a line was printed at.</summary>
+    public static double Time(string line) {
+        return double.Parse(Regex.Match(line, @"^\[([0-9.]+)\]").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The scenes built, in order.</summary>
+    public List<string> Scenes() {
+        return Lines.Where(l => l.Contains("] scene ")).Select(l => l.Substring(l.IndexOf("] scene ") + 8)).ToList();
     }
 
     /// <summary>The lines printed after the first one that ends with the text.</summary>

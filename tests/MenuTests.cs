@@ -106,15 +106,11 @@ public class BrowserTapTests {
     const string ToFourth = Script.ToBrowser + Script.NextLevel + Script.NextLevel + Script.NextLevel;
     const string Escape = "key Escape\nwait 3\n";
 
-    static List<string> Scenes(Game g) {
-        return g.Lines.Where(l => l.Contains("] scene ")).Select(l => l.Substring(l.IndexOf("] scene ") + 8)).ToList();
-    }
-
     [Fact]
     public void ALockedLevelYouCannotAffordSendsYouToTheShopAndBack() {
         Game g = new Game();
         g.Play(Script.ToMenu + ToFourth + "tap 0.5 0.5\nwait 3\n" + Script.ShopBack);
-        Assert.Equal(new[] { "Intro", "Menu", "Level", "Level", "Level", "Level", "Shop", "Level" }, Scenes(g));
+        Assert.Equal(new[] { "Intro", "Menu", "Level", "Level", "Level", "Level", "Shop", "Level" }, g.Scenes());
         Assert.StartsWith(string.Concat(State.getLevelInfo(5).name.Select(c => "" + c + c)),
             string.Concat(g.After("scene Shop").SkipWhile(l => !l.EndsWith("scene Level")).Where(l => l.Contains("] text ")).Select(l => l[l.Length - 1])));
     }
@@ -127,7 +123,7 @@ public class BrowserTapTests {
             + Script.Unlock + Script.Play + "wait 2\n", "--pay");
         List<string> browser = g.After("scene Menu").SkipWhile(l => !l.EndsWith("scene Menu")).ToList();
         Assert.Equal(new[] { "ask", "cancel", "ask", "powerup", "select" }, browser.Where(l => l.Contains("] sound ") && !l.Contains("swipe")).Select(l => l.Substring(l.IndexOf("] sound ") + 8)).Take(5));
-        Assert.Equal("School", Scenes(g).Last());
+        Assert.Equal("School", g.Scenes().Last());
         Dictionary<string, string> save = g.Save();
         Assert.Equal("5", save["U"]);
         Assert.Equal((180000 - 40000).ToString(), save["C"]);
@@ -139,8 +135,8 @@ public class BrowserTapTests {
         // With an ad ready: after it no ad is due for a while, so the next start is the level's.
         g.Play(Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool + Script.LevelIn
             + Escape + Script.ToBrowser + Script.Play + "wait 3\n" + Escape + Script.ToBrowser + Script.Play + "wait 3\n", "--ads");
-        List<string> started = Scenes(g).Where(s => s != "Level" && s != "Menu").ToList();
+        List<string> started = g.Scenes().Where(s => s != "Level" && s != "Menu").ToList();
         Assert.Equal(new[] { "Intro", "School", "School", "Commercial" }, started);
-        Assert.Equal(new[] { "Commercial", "Level", "Menu", "Level", "Level" }, Scenes(g).SkipWhile(s => s != "Commercial"));
+        Assert.Equal(new[] { "Commercial", "Level", "Menu", "Level", "Level" }, g.Scenes().SkipWhile(s => s != "Commercial"));
     }
 }
