@@ -13,6 +13,7 @@ namespace UnityEngine {
         private enum Msg { Start, FixedUpdate, Update, LateUpdate, OnPreCull, OnPreRender, OnPostRender, OnGUI, OnDestroy, Count }
 
         internal static List<GameObject> objects = new List<GameObject>();
+        private static List<Camera> cameras = new List<Camera>();
         private static List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         private static List<MonoBehaviour>[] receivers = new List<MonoBehaviour>[(int)Msg.Count];
         private static Dictionary<Type, MethodInfo[]> methods = new Dictionary<Type, MethodInfo[]>();
@@ -51,7 +52,13 @@ namespace UnityEngine {
         /// <summary>Runs an action at the start of a later frame, as an answer from outside comes.</summary>
         internal static void Later(Action a, double seconds = 0) { later.Add(new KeyValuePair<Action, double>(a, time + seconds)); }
 
-        internal static void Add(MonoBehaviour b) { unstarted.Add(b); }
+        internal static void Add(Component c) {
+            if (c is Camera) cameras.Add((Camera)c);
+            MonoBehaviour b = c as MonoBehaviour;
+            if (b == null) return;
+            b.messages = Methods(b.GetType());
+            unstarted.Add(b);
+        }
 
         public static void LoadScene(string name) { pendingScene = name; }
 
@@ -74,11 +81,8 @@ namespace UnityEngine {
             Send(Msg.Update);
             StartPending();
             Send(Msg.LateUpdate);
-            foreach (GameObject g in objects.ToArray()) {
-                if (g.destroyed) continue;
-                foreach (Component c in g.components) {
-                    if (c is Camera && ((Camera)c).enabled && !c.destroyed) RenderMessages((Camera)c);
-                }
+            foreach (Camera c in cameras.ToArray()) {
+                if (c.enabled && !c.destroyed) RenderMessages(c);
             }
             Send(Msg.OnGUI);
             EndOfFrame();
@@ -118,8 +122,7 @@ namespace UnityEngine {
                         continue;
                     }
                     b.started = true;
-                    MethodInfo[] m = Methods(b.GetType());
-                    for (int i = 1; i < (int)Msg.Count; i++) if (m[i] != null) receivers[i].Add(b);
+                    for (int i = 1; i < (int)Msg.Count; i++) if (b.messages[i] != null) receivers[i].Add(b);
                     Call(b, Msg.Start);
                 }
                 if (unstarted.Count == batch.Length) break;
@@ -136,7 +139,7 @@ namespace UnityEngine {
         }
 
         private static void Call(MonoBehaviour b, Msg msg) {
-            MethodInfo m = Methods(b.GetType())[(int)msg];
+            MethodInfo m = (b.messages ?? Methods(b.GetType()))[(int)msg];
             if (m == null) return;
             try {
                 m.Invoke(b, null);
@@ -182,24 +185,27 @@ namespace UnityEngine {
                 } else if (d.Key is Component && !(d.Key is Transform)) {
                     Component c = (Component)d.Key;
                     c.gameObject.components.Remove(c);
-                    c.destroyed = true;
-                    if (c is MonoBehaviour) Call((MonoBehaviour)c, Msg.OnDestroy);
+                    Gone(c);
                 } else {
                     d.Key.destroyed = true;
                 }
             }
             if (!any) return;
             objects.RemoveAll(g => g.destroyed);
+            cameras.RemoveAll(c => c.destroyed);
             foreach (List<MonoBehaviour> list in receivers) list.RemoveAll(b => b.destroyed);
         }
 
         private static void Kill(GameObject g) {
             g.destroyed = true;
-            foreach (Component c in g.components) {
-                c.destroyed = true;
-                if (c is MonoBehaviour && ((MonoBehaviour)c).started) Call((MonoBehaviour)c, Msg.OnDestroy);
-            }
+            foreach (Component c in g.components) Gone(c);
             foreach (Transform child in g.transform.children) Kill(child.gameObject);
+        }
+
+        /// <summary>A destroyed component; a started behaviour gets its OnDestroy.</summary>
+        private static void Gone(Component c) {
+            c.destroyed = true;
+            if (c is MonoBehaviour && ((MonoBehaviour)c).started) Call((MonoBehaviour)c, Msg.OnDestroy);
         }
 
         /// <summary>Clones a game object with its children and components, into the scene.</summary>

@@ -80,7 +80,7 @@ namespace UnityEngine {
         internal void Attach(Component c) {
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour && inScene) EngineLoop.Add((MonoBehaviour)c);
+            if (inScene) EngineLoop.Add(c);
         }
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
@@ -141,6 +141,8 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         internal bool started;
+        /// <summary>The message methods of its type, looked up once.</summary>
+        internal System.Reflection.MethodInfo[] messages;
     }
 
     public class Transform : Component, IEnumerable {
