@@ -10,13 +10,13 @@ public class MenuTests {
     const string ToSettings = "drag 0.2 0.5 0.8 0.5 0.3\nwait 1.5\n" + LeftArrow + LeftArrow;
 
     /// <summary>The texts printed after the line, one letter a line joined.</summary>
-    static string Letters(IEnumerable<string> lines) {
+    internal static string Letters(IEnumerable<string> lines) {
         return string.Concat(lines.Where(l => l.Contains("] text ") && l.Length == l.IndexOf("] text ") + 8)
             .Select(l => l[l.Length - 1]));
     }
 
     /// <summary>A level's name as its globe shows it: each letter drawn with its shadow.</summary>
-    static string Globe(int level) {
+    internal static string Globe(int level) {
         return string.Concat(State.getLevelInfo(level).name.Select(c => "" + c + c));
     }
 
@@ -111,8 +111,7 @@ public class BrowserTapTests {
         Game g = new Game();
         g.Play(Script.ToMenu + ToFourth + "tap 0.5 0.5\nwait 3\n" + Script.ShopBack);
         Assert.Equal(new[] { "Intro", "Menu", "Level", "Level", "Level", "Level", "Shop", "Level" }, g.Scenes());
-        Assert.StartsWith(string.Concat(State.getLevelInfo(5).name.Select(c => "" + c + c)),
-            string.Concat(g.After("scene Shop").SkipWhile(l => !l.EndsWith("scene Level")).Where(l => l.Contains("] text ")).Select(l => l[l.Length - 1])));
+        Assert.StartsWith(MenuTests.Globe(5), MenuTests.Letters(g.After("scene Shop").SkipWhile(l => !l.EndsWith("scene Level"))));
     }
 
     [Fact]
