@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 
 public class AdTests {
     const string Escape = "key Escape\nwait 3\n";
     /// <summary>The tutorial twice, then a start that is due an ad.</summary>
-    const string ToThirdStart = Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool
+    internal const string ToThirdStart = Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool
         + Script.LevelIn + Escape + Script.ToBrowser + Script.Play + "wait 3\n";
 
     [Fact]
@@ -50,5 +53,46 @@ public class AdTests {
         Assert.Equal((180000 - 140000).ToString(), save["C"]);
 
         Assert.Equal(new[] { "Level", "AdPromo", "Commercial", "Level" }, back.Scenes().Skip(back.Scenes().IndexOf("Commercial") + 3));
+    }
+}
+
+/// <summary>
+/// Commercial.Init sets the ads up only once a test page can be fetched. The proxy setting points
+/// the game's web requests at this test, which refuses the first two and answers the third.
+/// </summary>
+public class AdSetUpTests {
+    [Fact]
+    public async Task AFailedSetUpIsRetriedOnTheNextPageAfterOneMinuteThenTwo() {
+        TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+        proxy.Start();
+        List<(DateTime at, string request)> requests = new List<(DateTime, string)>();
+        Task serving = Task.Run(() => {
+            try {
+                for (;;) using (TcpClient c = proxy.AcceptTcpClient()) {
+                    StreamReader r = new StreamReader(c.GetStream());
+                    requests.Add((DateTime.Now, r.ReadLine()));
+                    while (r.ReadLine().Length > 0) { }
+                    StreamWriter w = new StreamWriter(c.GetStream());
+                    w.Write((requests.Count < 3 ? "HTTP/1.1 503 Unavailable" : "HTTP/1.1 200 OK") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    w.Flush();
+                }
+            } catch (SocketException) { }
+        });
+        Game g = new Game();
+        g.Environment["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
+        // Every scene's start calls Init: the intro's tries, then a shop visit each 65 seconds;
+        // the second of them falls in the two-minute wait, as do the menus started between.
+        string visit = "#pause 65\n" + Script.ToShop + Script.ShopBack;
+        g.Play(Script.ToMenu + visit + visit + visit + AdTests.ToThirdStart.Substring(Script.ToMenu.Length), "--online");
+        proxy.Stop();
+        await serving;
+
+        Assert.Equal(new[] { "GET http://www.google.com/ HTTP/1.1", "GET http://www.apple.com/ HTTP/1.1", "GET http://www.cnn.com/ HTTP/1.1" },
+            requests.Select(q => q.request));
+        Assert.True(requests[1].at - requests[0].at >= TimeSpan.FromMinutes(1));
+        Assert.True(requests[2].at - requests[1].at >= TimeSpan.FromMinutes(2));
+        // Set up by the game itself, the ads play at the third start's commercial.
+        Assert.Equal(new[] { "Commercial", "Level" }, g.Scenes().Skip(g.Scenes().LastIndexOf("Commercial")));
+        Assert.NotEqual("2018:1:1:0:0", g.Save()["LA"]);
     }
 }

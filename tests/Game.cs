@@ -9,7 +9,9 @@ using Xunit;
 /// <summary>
 /// Runs the player in a process of its own on a data folder, with a script of touches. This
 /// assembly is also the host: "--pay" sets the billing stand-in to pay and "--ads" initialises the
-/// ads stand-in, each by the test's own call, before the player starts; "--probe" prints the
+/// ads stand-in, each by the test's own call, before the player starts; "--online" sets the engine
+/// stand-in's network reachable, for a test that points the game's web requests at itself through
+/// the proxy setting (Environment); "--probe" prints the
 /// running level's state when the script has ended.
 /// </summary>
 public class Game {
@@ -18,6 +20,7 @@ public class Game {
         for (; i < args.Length && args[i].StartsWith("--"); i++) {
             if (args[i] == "--pay") UnityEngine.Purchasing.UnityPurchasing.SetPaysForTest(true);
             if (args[i] == "--ads") UnityEngine.Advertisements.Advertisement.Initialize("test");
+            if (args[i] == "--online") UnityEngine.Application.SetReachableForTest(true);
         }
         int result = Program.Main(args.Skip(i).ToArray());
         if (args.Contains("--probe")) {
@@ -41,12 +44,15 @@ public class Game {
 
     public readonly string Data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
     public List<string> Lines = new List<string>();
+    /// <summary>Settings added to the player process's environment.</summary>
+    public Dictionary<string, string> Environment = new Dictionary<string, string>();
 
     /// <summary>Plays the script; fails on an exception line. Returns the printed lines.</summary>
     public List<string> Play(string script, params string[] flags) {
         ProcessStartInfo p = new ProcessStartInfo("dotnet") {
             RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
         };
+        foreach (KeyValuePair<string, string> e in Environment) p.Environment[e.Key] = e.Value;
         p.ArgumentList.Add(typeof(Game).Assembly.Location);
         foreach (string f in flags) p.ArgumentList.Add(f);
         p.ArgumentList.Add(Data);

@@ -287,8 +287,9 @@ namespace UnityEngine {
         public static int targetFrameRate = -1;
         /// <summary>The data folder the player is given.</summary>
         public static string persistentDataPath { get; set; } = ".";
-        /// <summary>This machine has no internet.</summary>
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        /// <summary>This machine has no internet; only a test's own call can set it reachable.</summary>
+        public static NetworkReachability internetReachability { get; private set; } = NetworkReachability.NotReachable;
+        public static void SetReachableForTest(bool value) { internetReachability = value ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
     }
 
     public static class Screen {
