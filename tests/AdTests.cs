@@ -8,22 +8,20 @@ using System.Threading.Tasks;
 using Xunit;
 
 public class AdTests {
-    const string Escape = "key Escape\nwait 3\n";
-    /// <summary>The tutorial twice, then a start that is due an ad.</summary>
-    internal const string ToThirdStart = Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool
-        + Script.LevelIn + Escape + Script.ToBrowser + Script.Play + "wait 3\n";
+    /// <summary>From the intro on to a start that is due an ad.</summary>
+    const string IntroToThirdStart = Script.ToMenu + Script.ToThirdStart;
 
     [Fact]
     public void TheCommercialPlaysAReadyAdToItsEndAndRecordsIt() {
         // Offline, the ads are never set up: no ad is ready and the level starts at once.
         Game g = new Game();
-        g.Play(ToThirdStart);
+        g.Play(IntroToThirdStart);
         Assert.Equal(new[] { "Commercial", "Level" }, g.Scenes().Skip(g.Scenes().LastIndexOf("Commercial")));
         Assert.Equal("2018:1:1:0:0", g.Save()["LA"]);
         // Set up by the test's own call: the ad runs to its end, and its time is recorded.
         g = new Game();
         DateTime before = DateTime.Now;
-        g.Play(ToThirdStart, "--ads");
+        g.Play(IntroToThirdStart, "--ads");
         Assert.Equal(new[] { "Commercial", "Level" }, g.Scenes().Skip(g.Scenes().LastIndexOf("Commercial")));
         int[] shown = g.Save()["LA"].Split(':').Select(int.Parse).ToArray();
         DateTime at = new DateTime(shown[0], shown[1], shown[2], shown[3], shown[4], 0);
@@ -36,13 +34,13 @@ public class AdTests {
     /// </summary>
     [Fact]
     public async Task AfterTheFirstAdOfASessionTheNextDueAdOffersAdFreeDays() {
-        string wait = Escape + "#pause 545\n" + Script.ToBrowser + Script.Play + "wait 3\n";
+        string wait = Script.Escape + "#pause 545\n" + Script.ToBrowser + Script.Play + "wait 3\n";
         Game buy = new Game(), back = new Game();
-        Task buying = Task.Run(() => buy.Play(ToThirdStart + wait
+        Task buying = Task.Run(() => buy.Play(IntroToThirdStart + wait
             // Too few coins: the shop, and back to the browser; then 30 + 2 days for 140,000.
             + "tap 0.4 0.5\nwait 3\n" + Script.BuyBiggestPack + Script.ShopBack + Script.Play + "wait 3\n"
-            + "tap 0.6 0.5\nwait 3\n" + Escape + Script.ToBrowser + Script.Play + "wait 3\n", "--ads", "--pay"));
-        Task leaving = Task.Run(() => back.Play(ToThirdStart + wait + "tap 0.9 0.9\nwait 3\n", "--ads"));
+            + "tap 0.6 0.5\nwait 3\n" + Script.Escape + Script.ToBrowser + Script.Play + "wait 3\n", "--ads", "--pay"));
+        Task leaving = Task.Run(() => back.Play(IntroToThirdStart + wait + "tap 0.9 0.9\nwait 3\n", "--ads"));
         await Task.WhenAll(buying, leaving);
 
         List<string> afterPause = buy.Scenes().Skip(buy.Scenes().LastIndexOf("Commercial") + 3).ToList();
@@ -83,7 +81,7 @@ public class AdSetUpTests {
         // Every scene's start calls Init: the intro's tries, then a shop visit each 65 seconds;
         // the second of them falls in the two-minute wait, as do the menus started between.
         string visit = "#pause 65\n" + Script.ToShop + Script.ShopBack;
-        g.Play(Script.ToMenu + visit + visit + visit + AdTests.ToThirdStart.Substring(Script.ToMenu.Length), "--online");
+        g.Play(Script.ToMenu + visit + visit + visit + Script.ToThirdStart, "--online");
         proxy.Stop();
         await serving;
 

@@ -93,7 +93,7 @@ public class RunTests {
 
     [Fact]
     public void EscapeDuringARunReturnsToTheMenuAndRecordsNothing() {
-        Game g = Run(Script.FirstLevel + "wait 10\nkey Escape\nwait 3\n");
+        Game g = Run(Script.FirstLevel + "wait 10\n" + Script.Escape);
         Assert.Equal(-1, g.At("scene End"));
         Assert.Contains(g.After("sound cancel"), l => l.EndsWith("scene Menu"));
         Dictionary<string, string> save = g.Save();

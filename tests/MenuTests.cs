@@ -6,8 +6,6 @@ using Xunit;
 public class MenuTests {
     const string LeftArrow = "tap 0.1 0.5\nwait 1.5\n";
     const string RightArrow = "tap 0.9 0.5\nwait 1.5\n";
-    /// <summary>From the title room to the settings room, three rooms to the left.</summary>
-    const string ToSettings = "drag 0.2 0.5 0.8 0.5 0.3\nwait 1.5\n" + LeftArrow + LeftArrow;
 
     /// <summary>The texts printed after the line, one letter a line joined.</summary>
     internal static string Letters(IEnumerable<string> lines) {
@@ -20,7 +18,7 @@ public class MenuTests {
         return string.Concat(State.getLevelInfo(level).name.Select(c => "" + c + c));
     }
 
-    static List<string> Sounds(IEnumerable<string> lines) {
+    internal static List<string> Sounds(IEnumerable<string> lines) {
         return lines.Where(l => l.Contains("] sound ")).Select(l => l.Substring(l.IndexOf("] sound ") + 8)).ToList();
     }
 
@@ -39,14 +37,14 @@ public class MenuTests {
     [Fact]
     public void SettingsToggleSoundAndMusicAndHoldAfterARestart() {
         Game g = new Game();
-        g.Play(Script.ToMenu + ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
+        g.Play(Script.ToMenu + Script.ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
         // The sound goes off first, so neither tap's click is heard.
         Assert.Equal(new[] { "DownMenu", "swipe_left", "swipe_left", "swipe_left" }, Sounds(g.After("scene Menu")));
         Assert.Equal("0", g.Save()["SN"]);
         Assert.Equal("0", g.Save()["MU"]);
-        g.Play(Script.ToMenu + ToSettings);
+        g.Play(Script.ToMenu + Script.ToSettings);
         Assert.Empty(Sounds(g.Lines));
-        g.Play(Script.ToMenu + ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
+        g.Play(Script.ToMenu + Script.ToSettings + "tap 0.3 0.5\nwait 0.5\ntap 0.7 0.5\nwait 0.5\n");
         Assert.Equal(new[] { "select", "DownMenu", "select" }, Sounds(g.After("scene Menu")));
         Assert.Equal("1", g.Save()["SN"]);
         Assert.Equal("1", g.Save()["MU"]);
@@ -55,11 +53,11 @@ public class MenuTests {
     [Fact]
     public void TheTutorialIsToggledOnceItHasBeenSeen() {
         Game g = new Game();
-        g.Play(Script.ToMenu + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        g.Play(Script.ToMenu + Script.ToSettings + "tap 0.5 0.5\nwait 0.5\n");
         Assert.Equal("0", g.Save()["SC"]);
-        g.Play(Script.ToMenu + Script.FirstLevel + "key Escape\nwait 3\n" + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        g.Play(Script.ToMenu + Script.FirstLevel + Script.Escape + Script.ToSettings + "tap 0.5 0.5\nwait 0.5\n");
         Assert.Equal("2", g.Save()["SC"]);
-        g.Play(Script.ToMenu + ToSettings + "tap 0.5 0.5\nwait 0.5\n");
+        g.Play(Script.ToMenu + Script.ToSettings + "tap 0.5 0.5\nwait 0.5\n");
         Assert.Equal("1", g.Save()["SC"]);
     }
 
@@ -88,7 +86,7 @@ public class MenuTests {
         Game g = new Game();
         // In: the first level; on by arrow and by dragging; back by dragging; Escape.
         g.Play(Script.ToMenu + Script.ToBrowser + Script.NextLevel + "drag 0.8 0.5 0.2 0.5 0.3\nwait 2\n"
-            + "drag 0.2 0.5 0.8 0.5 0.3\nwait 2\nkey Escape\nwait 3\n");
+            + "drag 0.2 0.5 0.8 0.5 0.3\nwait 2\n" + Script.Escape);
         List<string> loads = g.Lines.Where(l => l.EndsWith("scene Level") || l.EndsWith("scene Menu")).Select(l => l.Substring(l.IndexOf(' ') + 1)).ToList();
         Assert.Equal(new[] { "scene Menu", "scene Level", "scene Level", "scene Level", "scene Level", "scene Menu" }, loads);
         string[] shown = string.Join("\n", g.Lines).Split("] scene Level").Skip(1).Select(s => Letters(s.Split('\n'))).ToArray();
@@ -104,7 +102,6 @@ public class MenuTests {
 
 public class BrowserTapTests {
     const string ToFourth = Script.ToBrowser + Script.NextLevel + Script.NextLevel + Script.NextLevel;
-    const string Escape = "key Escape\nwait 3\n";
 
     [Fact]
     public void ALockedLevelYouCannotAffordSendsYouToTheShopAndBack() {
@@ -121,7 +118,7 @@ public class BrowserTapTests {
         g.Play(Script.ToMenu + Script.BuyCoins(1) + ToFourth + "tap 0.5 0.5\nwait 1\ntap 0.6 0.5\nwait 1.5\n"
             + Script.Unlock + Script.Play + "wait 2\n", "--pay");
         List<string> browser = g.After("scene Menu").SkipWhile(l => !l.EndsWith("scene Menu")).ToList();
-        Assert.Equal(new[] { "ask", "cancel", "ask", "powerup", "select" }, browser.Where(l => l.Contains("] sound ") && !l.Contains("swipe")).Select(l => l.Substring(l.IndexOf("] sound ") + 8)).Take(5));
+        Assert.Equal(new[] { "ask", "cancel", "ask", "powerup", "select" }, MenuTests.Sounds(browser).Where(s => !s.Contains("swipe")).Take(5));
         Assert.Equal("School", g.Scenes().Last());
         Dictionary<string, string> save = g.Save();
         Assert.Equal("5", save["U"]);
@@ -132,8 +129,7 @@ public class BrowserTapTests {
     public void AnUnlockedLevelStartsTheTutorialTwiceThenTheAdOrTheLevel() {
         Game g = new Game();
         // With an ad ready: after it no ad is due for a while, so the next start is the level's.
-        g.Play(Script.ToMenu + Script.FirstLevel + Escape + Script.ToBrowser + Script.Play + Script.SecondSchool + Script.LevelIn
-            + Escape + Script.ToBrowser + Script.Play + "wait 3\n" + Escape + Script.ToBrowser + Script.Play + "wait 3\n", "--ads");
+        g.Play(Script.ToMenu + Script.ToThirdStart + Script.Escape + Script.ToBrowser + Script.Play + "wait 3\n", "--ads");
         List<string> started = g.Scenes().Where(s => s != "Level" && s != "Menu").ToList();
         Assert.Equal(new[] { "Intro", "School", "School", "Commercial" }, started);
         Assert.Equal(new[] { "Commercial", "Level", "Menu", "Level", "Level" }, g.Scenes().SkipWhile(s => s != "Commercial"));

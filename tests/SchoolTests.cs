@@ -3,9 +3,6 @@ using System.Linq;
 using Xunit;
 
 public class SchoolTests {
-    const string Escape = "key Escape\nwait 3\n";
-    const string ToSettings = "drag 0.2 0.5 0.8 0.5 0.3\nwait 1.5\ntap 0.1 0.5\nwait 1.5\ntap 0.1 0.5\nwait 1.5\n";
-
     [Fact]
     public void TheLessonLoopsUntilItsTickIsTappedAndIsRecorded() {
         Game g = new Game();
@@ -13,9 +10,9 @@ public class SchoolTests {
         // lesson, then the tick. Second showing: the tick comes early. Third: no lesson. Then the
         // settings turn it back on.
         g.Play(Script.ToMenu + Script.ToBrowser + Script.Play + "wait 10\ntap 0.5 0.5\nwait 1\ntap 0.9 0.5\nwait 33\n"
-            + "tap 0.5 0.1\nwait 1\ntap 0.9 0.3\nwait 1\ntap 0.9 0.1\n" + Script.LevelIn + Escape
-            + Script.ToBrowser + Script.Play + "wait 8\ntap 0.9 0.1\n" + Script.LevelIn + Escape
-            + Script.ToBrowser + Script.Play + Script.LevelIn + Escape + ToSettings + "tap 0.5 0.5\nwait 1\n"
+            + "tap 0.5 0.1\nwait 1\ntap 0.9 0.3\nwait 1\ntap 0.9 0.1\n" + Script.LevelIn + Script.Escape
+            + Script.ToBrowser + Script.Play + "wait 8\ntap 0.9 0.1\n" + Script.LevelIn + Script.Escape
+            + Script.ToBrowser + Script.Play + Script.LevelIn + Script.Escape + Script.ToSettings + "tap 0.5 0.5\nwait 1\n"
             + "tap 0.9 0.5\nwait 1.5\ntap 0.9 0.5\nwait 1.5\ntap 0.9 0.5\nwait 1.5\n" + Script.ToBrowser + Script.Play + "wait 8\ntap 0.9 0.1\n" + Script.LevelIn);
         string[] scenes = g.Scenes().Where(s => s != "Level" && s != "Menu").ToArray();
         Assert.Equal(new[] { "Intro", "School", "School", "Commercial", "School" }, scenes);

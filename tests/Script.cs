@@ -23,6 +23,10 @@ public static class Script {
     public const string SecondSchool = "wait 8\ntap 0.9 0.1\n";
     /// <summary>The level has faded in.</summary>
     public const string LevelIn = "wait 3\n";
+    /// <summary>Back, by the Escape key.</summary>
+    public const string Escape = "key Escape\nwait 3\n";
+    /// <summary>From the title room to the settings room, three rooms to the left.</summary>
+    public const string ToSettings = "drag 0.2 0.5 0.8 0.5 0.3\nwait 1.5\ntap 0.1 0.5\nwait 1.5\ntap 0.1 0.5\nwait 1.5\n";
 
     /// <summary>Buys coins in the shop and comes back to the title room.</summary>
     public static string BuyCoins(int packs) {
@@ -31,4 +35,7 @@ public static class Script {
 
     /// <summary>Level 1, free and first in the browser, from the title room on a first start.</summary>
     public const string FirstLevel = ToBrowser + Play + FirstSchool + LevelIn;
+
+    /// <summary>From the title room: level 1 with the tutorial twice, then a third start, which is due an ad.</summary>
+    public const string ToThirdStart = FirstLevel + Escape + ToBrowser + Play + SecondSchool + LevelIn + Escape + ToBrowser + Play + "wait 3\n";
 }

@@ -39,7 +39,7 @@ public class ShopTests {
     [Fact]
     public void BackLeavesForTheMenuByTheCornerOrEscape() {
         Game g = new Game();
-        foreach (string back in new[] { Script.ShopBack, "key Escape\nwait 3\n" }) {
+        foreach (string back in new[] { Script.ShopBack, Script.Escape }) {
             g.Play(ToShop + back);
             Assert.EndsWith("sound select", g.After("scene Shop")[6]);
             Assert.EndsWith("scene Menu", g.After("scene Shop")[7]);
