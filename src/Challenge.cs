@@ -38,8 +38,8 @@ public class Challenge : MonoBehaviour
 
     void Set(int s)
     {
-		// The digits list is not cleared here, so it keeps references to destroyed objects.
 		foreach (GameObject digit in digits) Destroy (digit);
+		digits.Clear ();
 
 		// Splits the time into hundreds, tens and ones, dropping leading zeros: 125 shows as 1 2 5
 		// and 7 shows as 7.
@@ -55,7 +55,7 @@ public class Challenge : MonoBehaviour
 			AddDigit(h, offset);
 			offset++;
 		}
-		if (m > 0)
+		if (h > 0 || m > 0)
 		{
 			AddDigit(m, offset);
 			offset++;

@@ -480,7 +480,7 @@ public class Level : Scene {
     /// 0.30–0.70 down.
     /// </summary>
     void HandleClick(float x, float y) {
-        int l = State.level = Menu.levelSequence[Menu.levelIndex];
+        int l = Menu.levelSequence[Menu.levelIndex];
 
         if (confirmUnlock != null) {
             if (x < 0.25f || x > 0.75f)

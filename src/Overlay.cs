@@ -181,7 +181,7 @@ public class Overlay {
     // The tilt is taken from the prefab's own rotation before reparenting replaces it.
     Quaternion sr = s.transform.localRotation * Quaternion.Euler (-20, 0, 20);
     s.transform.SetParent (Camera.main.transform);
-    s.transform.position = ne;
+    s.transform.localPosition = ne;
     s.transform.localScale = new Vector3 (0.025f, 0.025f, 0.025f);
     s.transform.localRotation = sr;
     s.layer = 8;
@@ -238,7 +238,7 @@ public class Overlay {
     totalHoles++;
     if (challengeHoleType) CountChallengeObjective ();
     if (streak > 0) {
-      streak += 2;
+      streak -= 1;
       int score = 1;
       while (streak >= 3) {
         streak -= 3;
@@ -322,6 +322,7 @@ public class Overlay {
     i = starCount;
     // All score digits are rebuilt each time because the digit count can change.
     foreach (GameObject o in digits) UnityEngine.Object.Destroy (o);
+    digits.Clear ();
 
     float offset = 1.35f;
     // The ones digit goes nearest the star and higher digits move left by 0.018 each.

@@ -12,6 +12,7 @@ public class ReflectionCamera : MonoBehaviour {
     /// </summary>
     void OnDestroy() {
         tex.Release();
+        Destroy(tex);
     }
 
     void Start () {
@@ -45,9 +46,8 @@ public class ReflectionCamera : MonoBehaviour {
         quad.transform.parent = g.transform;
         quad.layer = 11;
         quad.GetComponent<Renderer>().material.mainTexture = tex;
-        // Quad width 2*aspect and height 2 fill an orthographic view of size 1; integer division
-        // drops the fraction of width/height.
-        quad.transform.localScale = new Vector3(2 * Screen.width / Screen.height,2,1);
+        // Quad width 2*aspect and height 2 fill an orthographic view of size 1.
+        quad.transform.localScale = new Vector3(2f * Screen.width / Screen.height,2,1);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class ReflectionCamera : MonoBehaviour {
     void OnPostRender () {
         GL.invertCulling = false;
         // Re-sized each frame so the quad follows screen size changes.
-        quad.transform.localScale = new Vector3(2 * Screen.width / Screen.height,2,1);
+        quad.transform.localScale = new Vector3(2f * Screen.width / Screen.height,2,1);
     }
     
 }

@@ -162,13 +162,47 @@ public class RuleTests {
     [Fact]
     public void HoleStreaksScoreOnAOneTwoFiveScale() {
         Overlay o = NewOverlay();
-        int[] scores = { 0, 10, 20, 50, 100, 200, 500 };
+        int[] scores = { 0, 1, 2, 5, 10, 20, 50 };
         for (int streak = 0; streak < scores.Length; streak++) {
             int before = o.starCount;
             o.FallThroughHole(Vector3.zero, streak);
             Assert.Equal(scores[streak], o.starCount - before);
         }
         Assert.Equal(scores.Length, o.totalHoles);
+    }
+
+    [Fact]
+    public void TheScoreStarSitsAtTheOverlaysCornerWhereverTheCameraIs() {
+        NewOverlay();
+        Camera.main.transform.position = new Vector3(0f, 5f, 0f);
+        new Overlay();
+        Transform star = null;
+        foreach (Transform t in Camera.main.transform) if (t.name == "StarPrefab(Clone)") star = t;
+        Assert.Equal(new Vector3(0.165f * 1920 / 1080, 0.16f, 0.3f), star.localPosition);
+    }
+
+    [Fact]
+    public void TheChallengeClockShowsAMiddleZero() {
+        NewOverlay();
+        Challenge c = new GameObject().AddComponent<Challenge>();
+        c.Setup(105);
+        c.Start();
+        Transform screen = null;
+        foreach (Transform t in Camera.main.transform) if (t.name == "ClockPrefab(Clone)") screen = t.GetChild(0);
+        List<string> digits = new List<string>();
+        List<float> offsets = new List<float>();
+        foreach (Transform d in screen) { digits.Add(d.name); offsets.Add(d.localPosition.x); }
+        Assert.Equal(new[] { "Letter1Prefab(Clone)", "Letter0Prefab(Clone)", "Letter5Prefab(Clone)" }, digits);
+        Assert.Equal(new[] { 0.5f, 0f, -0.5f }, offsets);
+    }
+
+    [Fact]
+    public void TheMenusReflectionFillsTheScreensWidth() {
+        NewOverlay();
+        ReflectionCamera r = new GameObject().AddComponent<ReflectionCamera>();
+        typeof(ReflectionCamera).GetMethod("Start", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(r, null);
+        GameObject quad = System.Array.Find(Object.FindObjectsOfType<GameObject>(), o => o.name == "ReflectionQuad(Clone)");
+        Assert.Equal(2f * 1920 / 1080, quad.transform.localScale.x, 4);
     }
 
     [Fact]

@@ -97,6 +97,10 @@ public class MenuTests {
         // Back past the first level: the menu again.
         g.Play(Script.ToMenu + Script.ToBrowser + "drag 0.2 0.5 0.8 0.5 0.3\nwait 3\n");
         Assert.EndsWith("scene Menu", g.Lines.Last(l => l.Contains("] scene ")));
+        // A tap that ends in the frame the camera settles on the next room: that room's level is loaded.
+        g.Play(Script.ToMenu + Script.ToBrowser + "tap 0.9 0.5\nwait 0.36\ntap 0.2 0.8\nwait 2\n");
+        Assert.Equal(new[] { "Intro", "Menu", "Level", "Level" }, g.Scenes());
+        Assert.StartsWith(Globe(17), Letters(g.Lines.Skip(g.Lines.FindLastIndex(l => l.EndsWith("scene Level")))));
     }
 }
 
