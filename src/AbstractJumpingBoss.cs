@@ -19,8 +19,8 @@ public class AbstractJumpingBoss : Boss
 		if (this.upspeed == 0f && this.jumpHeight == 0f)
 		{
 			this.upspeed = 0.1f;
+			this.Land();
 		}
-		this.Land();
 	}
 
 	protected virtual void Land()

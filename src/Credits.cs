@@ -37,8 +37,8 @@ public class Credits : MonoBehaviour {
             // 0 exactly where the letter is destroyed.
             if (v >= Mathf.PI * 2 - 2 * cut)                
                 textMesh.color = new Color(1,1,1,((Mathf.PI * 2 - cut) - v) / cut);
-            else if (v < 1.25f)
-                textMesh.color = new Color(1,1,1,(v - cut) / cut);
+            else
+                textMesh.color = new Color(1,1,1,Mathf.Min(1f, (v - cut) / cut));
             // Once destroyed the letter must not be updated again; returning false makes the
             // caller drop it from the list.
             if (v >= Mathf.PI * 2 - cut) {                

@@ -179,16 +179,16 @@ public class FollowDrone : Drone {
             tmpPos = center + (tmpPos - center) * centerWeight;
         }
 
+        UpdateCamera();
+
         if(tilt != 0) {
             Vector3 delta = curPos - floor.boundCenter;
             float angle = Mathf.Atan2(delta.x, delta.z);
 
             float amt = tilt * Mathf.Cos(angle);
-            // This roll is overwritten when UpdateCamera calls LookAt later in the same update.
+            // Rolled after UpdateCamera's LookAt, which would otherwise undo it.
             cam.Rotate(Vector3.forward, amt);
         }
-
-        UpdateCamera();
     }
 }
 

@@ -562,9 +562,8 @@ public class BubbleMover : MonoBehaviour
     {
         gameObject.transform.position += v + d;
         Vector3 p = Camera.main.transform.position;
-        // i is never decremented, so after the first pick this branch does not run again and the
-        // drift is chosen at most twice.
-        if(i <= 0)
+        // The drift is picked anew every 10 to 59 ticks.
+        if(--i <= 0)
         {
             i = UnityEngine.Random.Range(10, 60);
             v = UnityEngine.Random.insideUnitSphere * 0.005f;

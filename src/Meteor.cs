@@ -54,7 +54,7 @@ public class Meteor : Blocker, Relocatable {
 
     public virtual void Start() {
         dampening = Random.Range(0.015f, 0.03f);
-        axis = transform.rotation * new Vector3(Random.Range(0, 1) == 0 ? -0.1f : 0.1f, 0.5f, 0);
+        axis = transform.rotation * new Vector3(Random.Range(0, 2) == 0 ? -0.1f : 0.1f, 0.5f, 0);
         rot = RandomQuaternion(2.5f);
         basePos = transform.position;
         basePos.y += 1;

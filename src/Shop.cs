@@ -242,6 +242,7 @@ public class Shop : Scene {
    void SetCount(int i, Vector3 pos, List<GameObject> digits, Vector3 adjust) {
       foreach (GameObject d in digits)
          Destroy (d);
+      digits.Clear ();
       digits.Add (SetDigit (ref pos, i % 10, adjust));
       while (i >= 10) {
          i = i / 10;

@@ -43,6 +43,7 @@ public class SmokeMover : MonoBehaviour
 		// Uses == rather than <=, so t must start above zero or the object is never destroyed.
 		if (--t == 0)
 		{
+			Object.Destroy(m);
 			Object.Destroy(base.gameObject);
 			return;
 		}

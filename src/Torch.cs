@@ -27,7 +27,10 @@ class TorchFire : MonoBehaviour {
 		// At 0.01 less alpha per tick from 0.5, each particle lasts 50 fixed steps before it is
 		// destroyed.
 		fade -= 0.01f;
-		if (fade <= 0) Destroy(gameObject);
+		if (fade <= 0) {
+			Destroy(m);
+			Destroy(gameObject);
+		}
 	}
 }
 
