@@ -25,7 +25,7 @@ public class AbstractJumpingBoss : Boss
 
 	protected virtual void Land()
 	{
-		Item.LaunchDustSmall(this.floor.pos((float)this.tileNum + this.pos));
+		Item.LaunchDustSmall(this.floor.pos(this.tileNum + this.pos));
 	}
 
 	public override void FixedUpdate()

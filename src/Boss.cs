@@ -58,7 +58,7 @@ public class Boss : Actor
 
 	public override float target()
 	{
-		return (float)this.tileNum + this.pos + 10f * this.speed;
+		return this.tileNum + this.pos + 10f * this.speed;
 	}
 
 	protected virtual void EnterTile(Tile t, int tileNum)
@@ -88,12 +88,12 @@ public class Boss : Actor
 		}
 		// About pi/3000 per step, so the cosine below completes a half-cycle in about 3000 steps.
 		this.time += 0.0010471976f;
-		float single = Mathf.Cos(this.time);
+		float gap = Mathf.Cos(this.time);
 		// Preferred gap swings between 1.75 and 31.75 tiles, capped by relaxDistance.
-		single = 1.75f + 30f * single * single;
-		if (single > this.relaxDistance)
+		gap = 1.75f + 30f * gap * gap;
+		if (gap > this.relaxDistance)
 		{
-			single = this.relaxDistance;
+			gap = this.relaxDistance;
 		}
 		this.tick++;
 		// Overdrive ramps up to 1.035 over the first 420 scene-time units, then creeps up 0.0001
@@ -111,18 +111,18 @@ public class Boss : Actor
 				this.overdrive += 0.0001f;
 			}
 		}
-		float single1 = 0.07f * this.overdrive;
-		float single2 = (float)(this.hero.tileNum - this.tileNum);
+		float baseSpeed = 0.07f * this.overdrive;
+		float lead = this.hero.tileNum - this.tileNum;
 		// Target speed scales with how far the hero is beyond the preferred gap, held between base
 		// speed and overallSpeedLimit.
-		float single3 = single2 / single * single1;
-		if (single3 < single1)
+		float targetSpeed = lead / gap * baseSpeed;
+		if (targetSpeed < baseSpeed)
 		{
-			single3 = single1;
+			targetSpeed = baseSpeed;
 		}
-		else if (single3 > this.overallSpeedLimit)
+		else if (targetSpeed > this.overallSpeedLimit)
 		{
-			single3 = this.overallSpeedLimit;
+			targetSpeed = this.overallSpeedLimit;
 		}
 		// During the 120-step pause after a hit the speed is negative, so the pursuer backs off
 		// and slows by 5% per step.
@@ -159,7 +159,7 @@ public class Boss : Actor
 						this.Jump();
 						// Hop sound plays at most once per 1.5 scene-time units even if bumps are
 						// close together.
-						if (Level.current.sceneAge >= (double)this.lastJump + 1.5)
+						if (Level.current.sceneAge >= this.lastJump + 1.5)
 						{
 							this.lastJump = Level.current.sceneAge;
 							Sound.Play(Sound.Fx.BossHop, 1f);
@@ -167,9 +167,9 @@ public class Boss : Actor
 					}
 				}
 			}
-			if (this.speed >= single3)
+			if (this.speed >= targetSpeed)
 			{
-				this.speed = single3;
+				this.speed = targetSpeed;
 			}
 			else
 			{
@@ -181,12 +181,11 @@ public class Boss : Actor
 				this.pause = 120;
 				this.speed = -this.speed;
 				this.hero.HitByBoss();
-				Vector3 vector3 = (base.transform.position + this.hero.transform.position) * 0.5f;
-				this.HitPlayer(vector3);
+				this.HitPlayer((base.transform.position + this.hero.transform.position) * 0.5f);
 				Sound.Play(Sound.Fx.BossImpact, 1f);
 				this.shake = 1f;
 			}
-			else if ((float)this.hero.tileNum > (float)this.tileNum + 2.75f * (float)this.floor.tilesPerFloor)
+			else if (this.hero.tileNum > this.tileNum + 2.75f * this.floor.tilesPerFloor)
 			{
 				this.tileNum = this.tileNum + this.floor.tilesPerFloor;
 			}
@@ -202,39 +201,39 @@ public class Boss : Actor
 			Sound.Stop(Sound.Fx.BossRun);
 			Sound.Start(Sound.Fx.BossIdle);
 		}
-		Vector3 vector31 = base.transform.position - Level.current.drone.tmpLookAt;
-		if (vector31.x < 0f)
+		Vector3 offset = base.transform.position - Level.current.drone.tmpLookAt;
+		if (offset.x < 0f)
 		{
-			vector31.x = -vector31.x;
+			offset.x = -offset.x;
 		}
-		if (vector31.y < 0f)
+		if (offset.y < 0f)
 		{
-			vector31.y = -vector31.y;
+			offset.y = -offset.y;
 		}
-		if (vector31.z < 0f)
+		if (offset.z < 0f)
 		{
-			vector31.z = -vector31.z;
+			offset.z = -offset.z;
 		}
 		// Volume fades with distance from the camera target, weighting height four times
 		// horizontal distance; fully silent at one floor height.
-		float single4 = (0.1f * (vector31.x + vector31.z) + 0.4f * vector31.y) / this.floor.floorHeight;
-		if (single4 >= 1f)
+		float fade = (0.1f * (offset.x + offset.z) + 0.4f * offset.y) / this.floor.floorHeight;
+		if (fade >= 1f)
 		{
-			single4 = 1f;
+			fade = 1f;
 		}
-		float single5 = this.speed / 0.07f;
+		float pitch = this.speed / 0.07f;
 		// Pitch rises a quarter step per multiple of base speed, clamped between 1 and 2.
-		single5 = (single5 - 1f) / 4f + 1f;
-		if (single5 < 1f)
+		pitch = (pitch - 1f) / 4f + 1f;
+		if (pitch < 1f)
 		{
-			single5 = 1f;
+			pitch = 1f;
 		}
-		else if (single5 > 2f)
+		else if (pitch > 2f)
 		{
-			single5 = 2f;
+			pitch = 2f;
 		}
-		Sound.SetVolumeAndPitch(Sound.Fx.BossIdle, 1f - single4, single5);
-		Sound.SetVolumeAndPitch(Sound.Fx.BossRun, 1f - single4, single5);
-		Sound.SetVolume(Sound.Fx.BossHop, 1f - single4);
+		Sound.SetVolumeAndPitch(Sound.Fx.BossIdle, 1f - fade, pitch);
+		Sound.SetVolumeAndPitch(Sound.Fx.BossRun, 1f - fade, pitch);
+		Sound.SetVolume(Sound.Fx.BossHop, 1f - fade);
 	}
 }

@@ -13,7 +13,6 @@ public class HotelBoss : AbstractJumpingBoss
 
 	public override void FixedUpdate()
 	{
-		float single;
 		base.FixedUpdate();
 		if (Level.suspended)
 		{
@@ -21,7 +20,7 @@ public class HotelBoss : AbstractJumpingBoss
 		}
 		if (this.jumpHeight > 0f || this.roll != 0f)
 		{
-			single = this.roll;
+			float lastRoll = this.roll;
 			// Turns 7 degrees per step and keeps spinning after landing until a full turn
 			// completes.
 			this.roll -= 7f;
@@ -30,13 +29,12 @@ public class HotelBoss : AbstractJumpingBoss
 				this.roll = 0f;
 			}
 			// Dust puffs when the roll passes -90 and -270 degrees, twice per turn.
-			if (single > -90f && this.roll <= -90f || single > -270f && this.roll <= -270f)
+			if (lastRoll > -90f && this.roll <= -90f || lastRoll > -270f && this.roll <= -270f)
 			{
-				Item.LaunchDustSmall(this.floor.pos((float)this.tileNum + this.pos));
+				Item.LaunchDustSmall(this.floor.pos(this.tileNum + this.pos));
 			}
 		}
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
-		base.transform.position = vector3 + new Vector3(0f, 0.75f + this.jumpHeight, 0f);
+		base.transform.position = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f) + new Vector3(0f, 0.75f + this.jumpHeight, 0f);
 		base.transform.rotation = Quaternion.Euler(-90f, 90f + this.rot + 40f * Mathf.Sin(this.wiggle), 0f);
 		if (this.roll != 0f)
 		{

@@ -32,7 +32,7 @@ public class MineBossFollower : MonoBehaviour
 			posInTile += 1f;
 			tileNum--;
 		}
-		Vector3 pos = this.boss.floor.posRot((float)tileNum + posInTile, out rad, 0.25f);
+		Vector3 pos = this.boss.floor.posRot(tileNum + posInTile, out rad, 0.25f);
 		base.transform.position = pos + new Vector3(0f, this.boss.jumpHeight, 0f);
 		base.transform.rotation = Quaternion.Euler(-90f, this.side + rad, 0f);
 		if (this.boss.shake > 0.05f)

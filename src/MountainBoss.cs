@@ -27,11 +27,10 @@ public class MountainBoss : AbstractJumpingBoss
 		{
 			return;
 		}
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
-		base.transform.position = vector3 + new Vector3(0f, this.h + this.jumpHeight, 0f);
+		base.transform.position = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f) + new Vector3(0f, this.h + this.jumpHeight, 0f);
 		base.transform.rotation = Quaternion.Euler(-90f, 90f + this.rot + 40f * Mathf.Sin(this.wiggle), 0f);
 		// Turns 112.5 degrees per tile travelled, so it rolls like a wheel.
-		base.transform.rotation = base.transform.rotation * Quaternion.Euler(-((float)this.tileNum + this.pos) * 90f * 1.25f, 0f, 0f);
+		base.transform.rotation = base.transform.rotation * Quaternion.Euler(-(this.tileNum + this.pos) * 90f * 1.25f, 0f, 0f);
 		if (this.shake > 0.05f)
 		{
 			this.shake *= 0.95f;

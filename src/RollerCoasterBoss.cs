@@ -15,11 +15,11 @@ public class RollerCoasterBoss : AbstractJumpingBoss
 	public void Start()
 	{
 		// Cars 0.7 apart, all in line.
-		UnityEngine.Object obj = Resources.Load("Models/Level17/RollerCoasterBossFPrefab");
-		((GameObject)UnityEngine.Object.Instantiate(obj)).AddComponent<RollerCoasterBossFollower>().Init(this, 0.7f, 0f);
-		((GameObject)UnityEngine.Object.Instantiate(obj)).AddComponent<RollerCoasterBossFollower>().Init(this, 1.4f, 0f);
-		((GameObject)UnityEngine.Object.Instantiate(obj)).AddComponent<RollerCoasterBossFollower>().Init(this, 2.1f, 0f);
-		((GameObject)UnityEngine.Object.Instantiate(obj)).AddComponent<RollerCoasterBossFollower>().Init(this, 2.8f, 0f);
+		UnityEngine.Object car = Resources.Load("Models/Level17/RollerCoasterBossFPrefab");
+		((GameObject)UnityEngine.Object.Instantiate(car)).AddComponent<RollerCoasterBossFollower>().Init(this, 0.7f, 0f);
+		((GameObject)UnityEngine.Object.Instantiate(car)).AddComponent<RollerCoasterBossFollower>().Init(this, 1.4f, 0f);
+		((GameObject)UnityEngine.Object.Instantiate(car)).AddComponent<RollerCoasterBossFollower>().Init(this, 2.1f, 0f);
+		((GameObject)UnityEngine.Object.Instantiate(car)).AddComponent<RollerCoasterBossFollower>().Init(this, 2.8f, 0f);
 	}
 
 	public override void FixedUpdate()
@@ -29,13 +29,13 @@ public class RollerCoasterBoss : AbstractJumpingBoss
 		{
 			return;
 		}
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
+		Vector3 p = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f);
 		// Pitch is taken from the height change over the last half tile.
-		Vector3 vector31 = this.floor.pos((float)this.tileNum + this.pos - 0.5f);
+		Vector3 behind = this.floor.pos(this.tileNum + this.pos - 0.5f);
 		// Rise over 1.5 units, converted to degrees.
-		float single = Mathf.Atan((vector3.y - vector31.y) / 1.5f) * 57.29578f;
-		base.transform.position = vector3 + new Vector3(0f, this.jumpHeight, 0f);
-		base.transform.rotation = Quaternion.Euler(-90f, this.rot, 0f) * Quaternion.Euler(0f, single, 0f);
+		float pitch = Mathf.Atan((p.y - behind.y) / 1.5f) * Mathf.Rad2Deg;
+		base.transform.position = p + new Vector3(0f, this.jumpHeight, 0f);
+		base.transform.rotation = Quaternion.Euler(-90f, this.rot, 0f) * Quaternion.Euler(0f, pitch, 0f);
 		if (this.shake > 0.05f)
 		{
 			this.shake *= 0.95f;

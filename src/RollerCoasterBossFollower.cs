@@ -26,7 +26,7 @@ public class RollerCoasterBossFollower : MonoBehaviour
 		{
 			return;
 		}
-		float single = 0f;
+		float rad = 0f;
 		int tileNum = this.boss.tileNum;
 		float pos = this.boss.pos - this.behind;
 		// Moves back into earlier tiles until the in-tile position is non-negative.
@@ -35,12 +35,12 @@ public class RollerCoasterBossFollower : MonoBehaviour
 			pos++;
 			tileNum--;
 		}
-		Vector3 vector3 = this.boss.floor.posRot((float)tileNum + pos, out single, 0.25f);
-		Vector3 vector31 = this.boss.floor.pos((float)tileNum + pos - 0.5f);
+		Vector3 p = this.boss.floor.posRot(tileNum + pos, out rad, 0.25f);
+		Vector3 behindPos = this.boss.floor.pos(tileNum + pos - 0.5f);
 		// Same slope pitch as the lead car, taken at this car's own position.
-		float single1 = Mathf.Atan((vector3.y - vector31.y) / 1.5f) * 57.29578f;
-		base.transform.position = vector3 + new Vector3(0f, this.boss.jumpHeight, 0f);
-		base.transform.rotation = Quaternion.Euler(-90f, this.side + single, 0f) * Quaternion.Euler(0f, single1, 0f);
+		float pitch = Mathf.Atan((p.y - behindPos.y) / 1.5f) * Mathf.Rad2Deg;
+		base.transform.position = p + new Vector3(0f, this.boss.jumpHeight, 0f);
+		base.transform.rotation = Quaternion.Euler(-90f, this.side + rad, 0f) * Quaternion.Euler(0f, pitch, 0f);
 		if (this.boss.shake > 0.05f)
 		{
 			base.transform.rotation = base.transform.rotation * Quaternion.Euler(this.boss.shake * 10f * Mathf.Sin(this.boss.time * 1113f), 0f, this.boss.shake * 10f * Mathf.Cos(this.boss.time * 947f));

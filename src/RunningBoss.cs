@@ -32,8 +32,7 @@ public class RunningBoss : AbstractJumpingBoss
 		{
 			this.animator.SetInteger("AnimStateNumber", 2);
 		}
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
-		base.transform.position = vector3 + new Vector3(0f, this.jumpHeight, 0f);
+		base.transform.position = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f) + new Vector3(0f, this.jumpHeight, 0f);
 		// Model faces sideways to the track, hence the 270 offset, and sways with wiggle.
 		base.transform.rotation = Quaternion.Euler(0f, 270f + this.rot + 10f * Mathf.Sin(this.wiggle), 0f);
 		if (this.shake > 0.05f)

@@ -66,8 +66,7 @@ public class RunningBoss8Bit : AbstractJumpingBoss
 		// Switches frames every 22 steps.
 		this.setVisible(((this.animtick / 22 & 1) == 0 ? this.step1 : this.step2));
 		// Locked to the tile middle, so it moves in whole-tile steps instead of smoothly.
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + 0.5f, out this.rot, 0.25f);
-		base.transform.position = vector3;
+		base.transform.position = this.floor.posRot(this.tileNum + 0.5f, out this.rot, 0.25f);
 		base.transform.rotation = Quaternion.Euler(0f, 270f + this.rot + 10f * Mathf.Sin(this.wiggle), 0f);
 		if (this.shake > 0.05f)
 		{

@@ -37,10 +37,10 @@ public class SpaceBoss : Boss
 		{
 			return;
 		}
-		base.transform.position = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
+		base.transform.position = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f);
 		// Spawns one fire sprite every fixed step.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.firePrefab);
-		gameObject.transform.position = base.transform.position - new Vector3(0f, 0.5f, 0f) + 0.5f * UnityEngine.Random.onUnitSphere;
-		gameObject.AddComponent<FireMover>();
+		GameObject fire = (GameObject)UnityEngine.Object.Instantiate(this.firePrefab);
+		fire.transform.position = base.transform.position - new Vector3(0f, 0.5f, 0f) + 0.5f * UnityEngine.Random.onUnitSphere;
+		fire.AddComponent<FireMover>();
 	}
 }

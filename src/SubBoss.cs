@@ -18,9 +18,9 @@ public class SubBoss : AbstractJumpingBoss
 		{
 			return;
 		}
-		Vector3 vector3 = this.floor.posRot((float)this.tileNum + this.pos, out this.rot, 0.25f);
+		Vector3 p = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f);
 		base.transform.rotation = Quaternion.Euler(0f, this.rot, 0f);
-		base.transform.position = vector3 + new Vector3(0f, this.jumpHeight, 0f) + base.transform.rotation * new Vector3(0f, 0f, 0.75f);
+		base.transform.position = p + new Vector3(0f, this.jumpHeight, 0f) + base.transform.rotation * new Vector3(0f, 0f, 0.75f);
 		// One spray puff per 0.5 of accumulated travel.
 		this.f += this.speed;
 		// Loop catches up when speed exceeds 0.5 in one step.
