@@ -22,25 +22,25 @@ public class Avalanche : MonoBehaviour
 
 	public void Init(Transform t, Vector3 target, float speed, Object puffPrefab)
 	{
-		float num = Random.Range(-0.8f, 0.8f);
+		float offset = Random.Range(-0.8f, 0.8f);
 		// Spreads chunks up to 0.8 units sideways across the thrower's right axis.
-		base.transform.position = t.position + t.transform.TransformDirection(Vector3.right * num);
+		base.transform.position = t.position + t.transform.TransformDirection(Vector3.right * offset);
 		base.transform.rotation = Item.RandomQuaternion();
 		r = Item.RandomQuaternion(10f);
 		// The horizontal velocity covers the distance to the target in 50 steps.
 		v = (target - t.transform.position) / 50f;
-		v.y = 0.1f;
+		v.y = v0;
 		// Central chunks, with an offset under 0.7, stop after 50 steps near the target; edge
 		// chunks keep flying for 150.
-		falltime = ((Mathf.Abs(num) < 0.7f) ? 50 : 150);
-		float num2 = Random.Range(0.5f, 1.5f);
-		base.transform.localScale = new Vector3(num2, num2, num2);
+		falltime = ((Mathf.Abs(offset) < 0.7f) ? 50 : 150);
+		float size = Random.Range(0.5f, 1.5f);
+		base.transform.localScale = new Vector3(size, size, size);
 		// About one central chunk in six carries a growing snow puff.
-		if (Mathf.Abs(num) < 0.7f && Random.Range(0, 6) == 0)
+		if (Mathf.Abs(offset) < 0.7f && Random.Range(0, 6) == 0)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(puffPrefab);
-			gameObject.transform.localScale = Vector3.zero;
-			puff = gameObject.AddComponent<PuffMover>();
+			GameObject puffObject = (GameObject)Object.Instantiate(puffPrefab);
+			puffObject.transform.localScale = Vector3.zero;
+			puff = puffObject.AddComponent<PuffMover>();
 		}
 	}
 
@@ -51,7 +51,7 @@ public class Avalanche : MonoBehaviour
 			base.transform.rotation *= r;
 			base.transform.position += v;
 			falltime--;
-			if ((bool)puff)
+			if (puff)
 			{
 				puff.transform.position = base.transform.position;
 			}

@@ -23,17 +23,17 @@ public class BigBirdBlocker : SmashableBlocker
 
 	public static void AddToTile(Sound.Fx s, Floor f, int tn, Tile t, Vector3 p, Quaternion q, UnityEngine.Object prefab)
 	{
-		GameObject gameObject = t.AddItem(p, q, prefab);
-		BigBirdBlocker bigBirdBlocker = gameObject.AddComponent<BigBirdBlocker>();
+		GameObject bird = t.AddItem(p, q, prefab);
+		BigBirdBlocker bigBirdBlocker = bird.AddComponent<BigBirdBlocker>();
 		bigBirdBlocker.tileNum = tn;
 		bigBirdBlocker.lifespan = 250;
 		bigBirdBlocker.fx = s;
-		bigBirdBlocker.anim = gameObject.GetComponent<Animation>();
+		bigBirdBlocker.anim = bird.GetComponent<Animation>();
 		bigBirdBlocker.anim["Inactive"].speed = 0f;
 		bigBirdBlocker.anim.Play("Inactive");
 		// Wakes one and a half floors before its own tile, e.g. 20 tiles per floor and tile 100
 		// gives 70.
-		bigBirdBlocker.tileNumActivation = tn - (int)((float)f.tilesPerFloor * 1.5f);
+		bigBirdBlocker.tileNumActivation = tn - (int)(f.tilesPerFloor * 1.5f);
 		// Runs backward relative to its placement rotation, 0.05 units per step.
 		bigBirdBlocker.d = q * Vector3.back * 0.05f;
 	}

@@ -32,11 +32,11 @@ public class BurningBlocker : Item
 
 	private GameObject Smash()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.prefab);
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = base.transform.rotation;
+		GameObject smashed = (GameObject)UnityEngine.Object.Instantiate(this.prefab);
+		smashed.transform.position = base.transform.position;
+		smashed.transform.rotation = base.transform.rotation;
 		UnityEngine.Object.Destroy(base.gameObject);
-		return gameObject;
+		return smashed;
 	}
 
 	public void Start()
@@ -55,9 +55,9 @@ public class BurningBlocker : Item
 		Sound.PlayR(this.fx);
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.smoke);
-			gameObject.transform.position = base.transform.position;
-			SmokeMover smokeMover = gameObject.AddComponent<SmokeMover>();
+			GameObject puff = (GameObject)UnityEngine.Object.Instantiate(this.smoke);
+			puff.transform.position = base.transform.position;
+			SmokeMover smokeMover = puff.AddComponent<SmokeMover>();
 			smokeMover.col = Color.black;
 			smokeMover.vel = 1.5f;
 			smokeMover.sz = 1f;
@@ -87,9 +87,9 @@ public class BurningBlocker : Item
 		// Roughly one fire sprite every five fixed steps while active.
 		if (UnityEngine.Random.Range(0, 5) == 0)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.fire);
-			gameObject.transform.position = base.transform.position;
-			gameObject.AddComponent<TorchFire>().s = 4f;
+			GameObject flame = (GameObject)UnityEngine.Object.Instantiate(this.fire);
+			flame.transform.position = base.transform.position;
+			flame.AddComponent<TorchFire>().s = 4f;
 		}
 	}
 }

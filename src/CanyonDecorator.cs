@@ -111,8 +111,7 @@ public class CanyonDecorator
     {
         // Only rolls 0 to 9 place anything. The pipe, bridge and cactus cases are thinned further
         // by a second roll.
-        int num = Random.Range(0, 20);
-        switch (num)
+        switch (Random.Range(0, 20))
         {
             case 0:
                 p2.x += Random.Range(-0.5f, 0.5f);
@@ -164,8 +163,8 @@ public class CanyonDecorator
                 if (Random.Range(0, 3) == 0)
                 {
                     // The cactus is scaled uniformly, between 0.4 and 1.
-                    float num2 = Random.Range(0.4f, 1f);
-                    t.AddMesh(p2 + q2 * new Vector3(0f, 0f, -0.75f), q2 * Quaternion.Euler(0f, Random.Range(0, 360), 0f), cactus).transform.localScale = new Vector3(num2, num2, num2);
+                    float size = Random.Range(0.4f, 1f);
+                    t.AddMesh(p2 + q2 * new Vector3(0f, 0f, -0.75f), q2 * Quaternion.Euler(0f, Random.Range(0, 360), 0f), cactus).transform.localScale = new Vector3(size, size, size);
                 }
                 break;
         }

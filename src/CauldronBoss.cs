@@ -28,27 +28,27 @@ public class CauldronBoss : AbstractJumpingBoss
 			base.transform.rotation *= Quaternion.Euler(shake * 30f * Mathf.Sin(time * 1113f), 0f, shake * 30f * Mathf.Cos(time * 947f));
 		}
 		// Backward drift along the path heading, scaled by speed.
-		Vector3 vector = Quaternion.Euler(0f, rot, 0f) * new Vector3(0f - speed * 2f, 0f, 0f);
+		Vector3 drift = Quaternion.Euler(0f, rot, 0f) * new Vector3(-speed * 2f, 0f, 0f);
 		// Smoke spawns on about one step in five and bubbles on about one in three.
 		if (Random.Range(0, 5) == 0)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(smoke);
-			gameObject.transform.position = base.gameObject.transform.TransformPoint(new Vector3(0f, 0f, 1.3f));
-			SmokeMover smokeMover = gameObject.AddComponent<SmokeMover>();
-			smokeMover.v = vector;
+			GameObject puff = (GameObject)Object.Instantiate(smoke);
+			puff.transform.position = base.gameObject.transform.TransformPoint(new Vector3(0f, 0f, 1.3f));
+			SmokeMover smokeMover = puff.AddComponent<SmokeMover>();
+			smokeMover.v = drift;
 			smokeMover.col = new Color(0.7f, 1f, 0.5f);
 			smokeMover.vel = 0.5f;
 			smokeMover.sz = 4f;
 		}
 		if (Random.Range(0, 3) == 0)
 		{
-			Vector2 vector2 = Random.insideUnitCircle * 0.7f;
-			GameObject gameObject2 = Item.LaunchBubble(base.gameObject.transform.TransformPoint(new Vector3(vector2.x, vector2.y, 1.3f)), Random.Range(0.1f, 0.2f));
-			BubbleMover2 bubbleMover = gameObject2.AddComponent<BubbleMover2>();
+			Vector2 offset = Random.insideUnitCircle * 0.7f;
+			GameObject bubble = Item.LaunchBubble(base.gameObject.transform.TransformPoint(new Vector3(offset.x, offset.y, 1.3f)), Random.Range(0.1f, 0.2f));
+			BubbleMover2 bubbleMover = bubble.AddComponent<BubbleMover2>();
 			// Bubbles drift at half the smoke's speed. BubbleMover2.Start then adds rise and
 			// jitter on top of this.
-			bubbleMover.v = vector * 0.5f;
-			((Renderer)((Component)bubbleMover).gameObject.GetComponent<MeshRenderer>()).material.SetColor("_TintColor", new Color(0.35f, 0.5f, 0.25f));
+			bubbleMover.v = drift * 0.5f;
+			bubbleMover.gameObject.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(0.35f, 0.5f, 0.25f));
 		}
 	}
 }

@@ -8,8 +8,8 @@ public class ChaserGlow : MonoBehaviour
 	{
 		// Pushes the glow 0.5 units beyond the point, away from the camera, so it sits behind the
 		// model.
-		Vector3 vector = (p - Camera.main.transform.position).normalized;
-		base.transform.position = p + 0.5f * vector;
+		Vector3 away = (p - Camera.main.transform.position).normalized;
+		base.transform.position = p + 0.5f * away;
 	}
 
 	private void FixedUpdate()
@@ -18,9 +18,9 @@ public class ChaserGlow : MonoBehaviour
 		base.transform.LookAt(Camera.main.transform.position);
 		t += 0.81f;
 		// Scale pulses between 1.5 and 2.25 after the 0.75 factor is applied.
-		float num = 2.5f + 0.5f * Mathf.Sin(t * 0.073f);
-		num *= 0.75f;
-		base.transform.localScale = new Vector3(num, num, num);
+		float size = 2.5f + 0.5f * Mathf.Sin(t * 0.073f);
+		size *= 0.75f;
+		base.transform.localScale = new Vector3(size, size, size);
 		base.transform.rotation *= Quaternion.Euler(0f, 0f, t);
 	}
 }

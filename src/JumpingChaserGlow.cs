@@ -12,11 +12,11 @@ public class JumpingChaserGlow : JumpingChaser
 
 	protected override void Start2()
 	{
-		GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("Models/Space/BlobPrefab"));
-		((Renderer)gameObject.GetComponent<MeshRenderer>()).material.SetColor("_TintColor", Color.green);
+		GameObject blob = (GameObject)Object.Instantiate(Resources.Load("Models/Space/BlobPrefab"));
+		blob.GetComponent<MeshRenderer>().material.SetColor("_TintColor", Color.green);
 		// The glow is parented to the chaser, so it follows the chaser's transform as well as
 		// being placed explicitly.
-		glow = gameObject.AddComponent<ChaserGlow>();
-		((Component)glow).transform.SetParent(base.transform);
+		glow = blob.AddComponent<ChaserGlow>();
+		glow.transform.SetParent(base.transform);
 	}
 }

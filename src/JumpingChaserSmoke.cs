@@ -15,9 +15,9 @@ public class JumpingChaserSmoke : JumpingChaser
 		// About one step in five drops a green smoke puff that stays in place.
 		if (Random.Range(0, 5) == 0)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(smoke);
-			gameObject.transform.position = base.gameObject.transform.TransformPoint(new Vector3(0f, 0f, 1.3f));
-			SmokeMover smokeMover = gameObject.AddComponent<SmokeMover>();
+			GameObject puff = (GameObject)Object.Instantiate(smoke);
+			puff.transform.position = base.gameObject.transform.TransformPoint(new Vector3(0f, 0f, 1.3f));
+			SmokeMover smokeMover = puff.AddComponent<SmokeMover>();
 			smokeMover.v = Vector3.zero;
 			smokeMover.col = new Color(0.7f, 1f, 0.5f);
 			smokeMover.vel = 0.5f;

@@ -22,12 +22,12 @@ public class Level14Boss : RunningBoss
 			t = Random.Range(10, 200);
 			// The aim point is jittered by up to one unit around the hero, so shots scatter rather
 			// than hitting dead on.
-			Vector3 vector = Level.hero.transform.position + Random.onUnitSphere;
+			Vector3 aim = Level.hero.transform.position + Random.onUnitSphere;
 			Vector3 position = base.transform.position + new Vector3(0f, 1f, 0f);
-			GameObject gameObject = (GameObject)Object.Instantiate(shot);
-			gameObject.transform.position = position;
-			gameObject.transform.LookAt(vector);
-			gameObject.AddComponent<LaserShot>();
+			GameObject laser = (GameObject)Object.Instantiate(shot);
+			laser.transform.position = position;
+			laser.transform.LookAt(aim);
+			laser.AddComponent<LaserShot>();
             Sound.Play(Sound.Fx.Laser, Random.Range(0.95f, 1.05f), 1f);
         }
 	}

@@ -17,12 +17,12 @@ public class Level16BossFollower : MonoBehaviour
         // Holds the follower's last pose while the level is suspended.
         if (Level.suspended) return;
         float rot;
-        int num = boss.tileNum;
-        float num2 = boss.pos - behind;
+        int tile = boss.tileNum;
+        float posInTile = boss.pos - behind;
         // Borrows whole tiles so that a trailing offset larger than pos still lands on a valid
         // tile index with a fraction in [0,1).
-        while (num2<0f) { num2++; num--; }
-        Vector3 position = boss.floor.posRot(num + num2, out rot);
+        while (posInTile<0f) { posInTile++; tile--; }
+        Vector3 position = boss.floor.posRot(tile + posInTile, out rot);
         transform.position = position + new Vector3(0f, boss.jumpHeight, 0f);
         transform.rotation = Quaternion.Euler(-90f, rot, 0f);
         if (boss.shake > 0.05f)

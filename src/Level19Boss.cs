@@ -17,25 +17,25 @@ public class Level19Boss : MountainBoss
 		base.FixedUpdate();
         if (Level.suspended) return;
         // Backward drift along the path heading at the boss's speed.
-        Vector3 vector = Quaternion.Euler(0f, rot, 0f) * new Vector3(0f - speed * 1f, 0f, 0f);
-		Vector3 vector2 = base.transform.TransformPoint(Vector3.zero + 0.5f * Random.insideUnitSphere);
+        Vector3 drift = Quaternion.Euler(0f, rot, 0f) * new Vector3(-speed, 0f, 0f);
+		Vector3 origin = base.transform.TransformPoint(Vector3.zero + 0.5f * Random.insideUnitSphere);
 		// Each step emits either black smoke or fire, each with even odds, from a random point
 		// within 0.5 of the centre.
 		if (Random.Range(0, 2) == 0)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(smoke);
-			gameObject.transform.position = vector2;
-			SmokeMover smokeMover = gameObject.AddComponent<SmokeMover>();
-			smokeMover.v = vector;
+			GameObject puff = (GameObject)Object.Instantiate(smoke);
+			puff.transform.position = origin;
+			SmokeMover smokeMover = puff.AddComponent<SmokeMover>();
+			smokeMover.v = drift;
 			smokeMover.col = Color.black;
 			smokeMover.vel = 0.5f;
 			smokeMover.sz = 4f;
 		}
 		else
 		{
-			GameObject gameObject2 = (GameObject)Object.Instantiate(fire);
-			gameObject2.transform.position = vector2;
-			gameObject2.AddComponent<TorchFire>().s = 3f;
+			GameObject flame = (GameObject)Object.Instantiate(fire);
+			flame.transform.position = origin;
+			flame.AddComponent<TorchFire>().s = 3f;
 		}
 	}
 }

@@ -18,19 +18,19 @@ public class Level20Boss : Boss
         if (Level.suspended) return;
 		base.transform.position = floor.posRot(tileNum + pos, out rot);
 		base.transform.rotation = Quaternion.Euler(0f, 90f + rot, 0f);
-		int num = tileNum;
+		int targetTile = tileNum;
 		// Speed is clamped to the range [0.01, 0.1].
-		float num2 = ((speed < 0.01f) ? 0.01f : ((speed > 0.1f) ? 0.1f : speed));
+		float pace = ((speed < 0.01f) ? 0.01f : ((speed > 0.1f) ? 0.1f : speed));
 		// The target lies 50 steps of clamped speed ahead, between 0.5 and 5 tiles, normalised to
 		// tile index plus fraction.
-		float num3 = pos + 50f * num2;
-		while (num3 > 1f)
+		float targetPos = pos + 50f * pace;
+		while (targetPos > 1f)
 		{
-			num++;
-			num3 -= 1f;
+			targetTile++;
+			targetPos -= 1f;
 		}
 		float targetRot;
-		Vector3 target = floor.posRot((float)num + num3, out targetRot);
-		((GameObject)Object.Instantiate(snow)).AddComponent<Avalanche>().Init(base.transform, target, num2, puff);
+		Vector3 target = floor.posRot(targetTile + targetPos, out targetRot);
+		((GameObject)Object.Instantiate(snow)).AddComponent<Avalanche>().Init(base.transform, target, pace, puff);
 	}
 }

@@ -31,9 +31,9 @@ public class Level21Boss : AbstractJumpingBoss
 		// Puffs come in bursts: 16 steps of smoke out of every 64.
 		if ((++t & 63) < 16)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(smoke);
-			gameObject.transform.position = base.gameObject.transform.TransformPoint(new Vector3(-0.61376f, 0f, 1.8f));
-			SmokeMover smokeMover = gameObject.AddComponent<SmokeMover>();
+			GameObject puff = (GameObject)Object.Instantiate(smoke);
+			puff.transform.position = base.gameObject.transform.TransformPoint(new Vector3(-0.61376f, 0f, 1.8f));
+			SmokeMover smokeMover = puff.AddComponent<SmokeMover>();
 			// White, larger puffs drift backwards faster as speed grows.
 			smokeMover.v = base.gameObject.transform.TransformDirection(-speed * 4f, 0f, 0f);
 			smokeMover.col = Color.white;

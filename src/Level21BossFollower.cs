@@ -23,10 +23,10 @@ public class Level21BossFollower : MonoBehaviour
 	{
         if (Level.suspended) return;
 		float rot;
-		int num = boss.tileNum;
-		float num2 = boss.pos - behind;
-        while (num2<0f) { num2++; num--; }
-        Vector3 position = boss.floor.posRot(num + num2, out rot);
+		int tile = boss.tileNum;
+		float posInTile = boss.pos - behind;
+        while (posInTile<0f) { posInTile++; tile--; }
+        Vector3 position = boss.floor.posRot(tile + posInTile, out rot);
 		// The 0.15 lift matches the boss's own height offset so the cars line up.
 		base.transform.position = position + new Vector3(0f, boss.jumpHeight + 0.15f, 0f);
 		base.transform.rotation = Quaternion.Euler(-90f, side + rot, 0f);

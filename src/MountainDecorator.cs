@@ -117,8 +117,7 @@ public class MountainDecorator
     /// </summary>
     public void AddDeco(Tile t, Vector3 p2, Quaternion q2)
     {
-        int num = Random.Range(0, 20);
-        switch (num)
+        switch (Random.Range(0, 20))
         {
             case 0:
                 p2.x += Random.Range(-0.5f, 0.5f);

@@ -30,12 +30,12 @@ public class Rocket : MonoBehaviour
 
 	private float damp(float v)
 	{
-		float num = v * v;
+		float square = v * v;
 		if (v > 0f)
 		{
-			return v - num * 0.03f;
+			return v - square * 0.03f;
 		}
-		return v + num * 0.03f;
+		return v + square * 0.03f;
 	}
 
 	public void FixedUpdate()
@@ -44,35 +44,35 @@ public class Rocket : MonoBehaviour
 		{
 			// Values 1 to 7 form a non-empty bitmask: bit 1 adds a red burst, bit 2 blue and bit 4
 			// white, so every rocket bursts in at least one colour.
-			int num = Random.Range(1, 8);
-			if ((num & 1) != 0)
+			int colours = Random.Range(1, 8);
+			if ((colours & 1) != 0)
 			{
 				float power = Random.Range(0.75f, 1.25f);
-				int num2 = Random.Range(25, 50);
-				while (num2 > 0)
+				int count = Random.Range(25, 50);
+				while (count > 0)
 				{
 					((GameObject)Object.Instantiate(sparkle)).AddComponent<Sparkle>().Init(base.transform.position, v, power, new Color(1f, 0.5f, 0.5f));
-					num2--;
+					count--;
 				}
 			}
-			if ((num & 2) != 0)
+			if ((colours & 2) != 0)
 			{
-				float power2 = Random.Range(0.75f, 1.25f);
-				int num3 = Random.Range(25, 50);
-				while (num3 > 0)
+				float power = Random.Range(0.75f, 1.25f);
+				int count = Random.Range(25, 50);
+				while (count > 0)
 				{
-					((GameObject)Object.Instantiate(sparkle)).AddComponent<Sparkle>().Init(base.transform.position, v, power2, new Color(0.5f, 0.5f, 1f));
-					num3--;
+					((GameObject)Object.Instantiate(sparkle)).AddComponent<Sparkle>().Init(base.transform.position, v, power, new Color(0.5f, 0.5f, 1f));
+					count--;
 				}
 			}
-			if ((num & 4) != 0)
+			if ((colours & 4) != 0)
 			{
-				float power3 = Random.Range(0.75f, 1.25f);
-				int num4 = Random.Range(25, 50);
-				while (num4 > 0)
+				float power = Random.Range(0.75f, 1.25f);
+				int count = Random.Range(25, 50);
+				while (count > 0)
 				{
-					((GameObject)Object.Instantiate(sparkle)).AddComponent<Sparkle>().Init(base.transform.position, v, power3, Color.white);
-					num4--;
+					((GameObject)Object.Instantiate(sparkle)).AddComponent<Sparkle>().Init(base.transform.position, v, power, Color.white);
+					count--;
 				}
 			}
 			Object.Destroy(base.gameObject);

@@ -38,12 +38,12 @@ public class Sparkle : MonoBehaviour
 	/// </summary>
 	private float damp(float v)
 	{
-		float num = v * v;
+		float square = v * v;
 		if (v > 0f)
 		{
-			return v - num * 0.03f;
+			return v - square * 0.03f;
 		}
-		return v + num * 0.03f;
+		return v + square * 0.03f;
 	}
 
 	public void FixedUpdate()

@@ -56,11 +56,11 @@ internal class WaterPipe : MonoBehaviour, Relocatable
 					return;
 				}
 			}
-			GameObject gameObject = (GameObject)Object.Instantiate(foam);
-			gameObject.transform.position = p;
+			GameObject drop = (GameObject)Object.Instantiate(foam);
+			drop.transform.position = p;
 			// A small random spread, of radius 0.005, is added so the particles do not all follow
 			// one line.
-			gameObject.AddComponent<FallingWater>().d = d + Random.insideUnitSphere * 0.005f;
+			drop.AddComponent<FallingWater>().d = d + Random.insideUnitSphere * 0.005f;
 		}
 		else
 		{
