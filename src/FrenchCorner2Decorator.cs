@@ -30,7 +30,7 @@ public class FrenchCorner2Decorator : Decorator {
         // meshes scattered within half a unit.
         if (!hole && Random.Range(0, 4) == 0) {
             for (int i = Random.Range(1, 4); i > 0; i--)
-                t.AddMesh(p + new Vector3(Random.Range(-0.5f, 0.5f), 0, Random.Range(-0.5f, 0.5f)), q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), decos.Leaves);
+                t.AddMesh(p + new Vector3(Random.Range(-0.5f, 0.5f), 0, Random.Range(-0.5f, 0.5f)), q * Quaternion.Euler(0, Random.Range(0, 360), 0), decos.Leaves);
         }
     }
 }

@@ -109,7 +109,7 @@ public class Hero : Actor {
         Sound.Play(Sound.Fx.HeroImpact, Random.Range(.95f, 1.05f));
         // Knocked back the way the hero was nearer: below mid-tile it tumbles backwards at full
         // speed.
-        if (pos < 0.5f) speed = -0.07f; else speed = maxSpeed;
+        if (pos < 0.5f) speed = -maxSpeed; else speed = maxSpeed;
         state = Anim.Tumble;
         level.overlay.AddLives(-1);
         Sound.Start(Sound.Fx.HeroIdle);

@@ -60,7 +60,7 @@ public class SandDecorator {
         } else {
             Object go = blocker[(i >> 2) & 0x1];
             // Raised 1 unit above the path point and turned to any whole-degree yaw.
-            SmashableBlocker.AddToTile(fx2[(i >> 2) & 0x1], t, p + new Vector3(0f, 1f, 0f), q * Quaternion.Euler(0f, (float)Random.Range(0, 360), 0f), go, null,
+            SmashableBlocker.AddToTile(fx2[(i >> 2) & 0x1], t, p + new Vector3(0f, 1f, 0f), q * Quaternion.Euler(0f, Random.Range(0, 360), 0f), go, null,
                 new SmashableBlockerDebris(go, 1, 1, q * Vector3.back, false));
         }
     }
@@ -72,13 +72,13 @@ public class SandDecorator {
             case 0:
                 float s = Random.Range(0.5f, 2f);
                 t.AddMesh(p + new Vector3(Random.Range(-0.5f, 0.5f), 0f, Random.Range(-0.5f, 0.5f)),
-                    q * Quaternion.Euler(Random.Range(-5f, 5f), (float)Random.Range(0, 360), Random.Range(-5f, 5f)),
+                    q * Quaternion.Euler(Random.Range(-5f, 5f), Random.Range(0, 360), Random.Range(-5f, 5f)),
                     deco1).transform.localScale = new Vector3(s, s, s);
                 break;
             case 1: case 2: case 3: case 4:
                 s = Random.Range(1f, 3f);
                 t.AddMesh(p + new Vector3(Random.Range(-0.5f, 0.5f), 0f, Random.Range(-0.5f, 0.5f)),
-                    q * Quaternion.Euler(Random.Range(-5f, 5f), (float)Random.Range(0, 360), Random.Range(-5f, 5f)),
+                    q * Quaternion.Euler(Random.Range(-5f, 5f), Random.Range(0, 360), Random.Range(-5f, 5f)),
                     deco2).transform.localScale = new Vector3(s, 1f, 1f);
                 break;
         }

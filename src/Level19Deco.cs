@@ -60,7 +60,7 @@ public class Level19Decorator {
     /// </summary>
     public void AddBlocker(Tile t, Vector3 p, Quaternion q, bool allowOil = true) {
         if (allowOil && Random.Range(0, 5) == 0) {
-            BurningBlocker.AddToTile(Sound.Fx.Blocker2, t, p, q * Quaternion.Euler(0f, (float)Random.Range(0, 360), 0f),
+            BurningBlocker.AddToTile(Sound.Fx.Blocker2, t, p, q * Quaternion.Euler(0f, Random.Range(0, 360), 0f),
                 blocker);
         } else {
             RunningBlocker.AddToTile(Sound.Fx.Blocker1, floor, floor.nextTile, t, p, q * Quaternion.Euler(0f, Random.Range(-30f, 30f), 0f),

@@ -92,8 +92,7 @@ public class Level24Decorator
             s += a;
             GameObject o = (GameObject)GameObject.Instantiate(
                 deco[Random.Range(0, 5)]);
-            // 0.017453292 is degrees to radians.
-            o.transform.position = p.transform.position + new Vector3(r * Mathf.Cos(s * 0.017453292f), h, r * Mathf.Sin(s * 0.017453292f));
+            o.transform.position = p.transform.position + new Vector3(r * Mathf.Cos(s * Mathf.Deg2Rad), h, r * Mathf.Sin(s * Mathf.Deg2Rad));
             o.transform.rotation = p.transform.rotation *
                 Quaternion.Euler(0f, 0f, Random.Range(0, 360));
             // Parenting makes the props follow the blocker when it is smashed or moved.

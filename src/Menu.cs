@@ -448,11 +448,11 @@ public class Menu : Scene
 			if(i >= 0 && i < State.numLevels)
 			{
 				// create globe
-				Object gO = Resources.Load("Models/Menu/GlobePrefab");
+				Object globePrefab = Resources.Load("Models/Menu/GlobePrefab");
 				Object globe1O = Resources.Load("Models/Menu/Globe1Prefab");
 				Object globe2O = Resources.Load("Models/Menu/Globe2Prefab");
 				
-				GameObject globeObj = (GameObject)Object.Instantiate(gO);
+				GameObject globeObj = (GameObject)Object.Instantiate(globePrefab);
 				globeObj.name = "Globe";
 				globeObj.transform.parent = parent.transform;
 				globeObj.transform.localPosition = p + new Vector3(0, 0, 1);
@@ -667,7 +667,7 @@ public class Menu : Scene
 				starObj.layer = MenuLayerNonReflected;
 				starObj.transform.parent = tagObj.transform.parent;
 				starObj.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-				starObj.transform.localPosition = new Vector3(0, 1.563f, 2.538f) + (new Vector3(tWidth * (float)(i + Random.Range(-0.25f, 0.25f) - 25) / 25.0f, 0.1f, tHeight * Random.Range(-1.0f, 1.0f)));
+				starObj.transform.localPosition = new Vector3(0, 1.563f, 2.538f) + (new Vector3(tWidth * (i + Random.Range(-0.25f, 0.25f) - 25) / 25.0f, 0.1f, tHeight * Random.Range(-1.0f, 1.0f)));
 				starObj.transform.localRotation = Item.RandomQuaternion();
 				starObj.AddComponent<DemoStarRotate>().s = new Vector3(Random.Range(-5.0f, 5.0f),Random.Range(-5.0f, 5.0f),Random.Range(-5.0f, 5.0f));
 			}

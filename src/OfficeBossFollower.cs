@@ -62,9 +62,9 @@ public class OfficeBossFollower :
         }
         Vector3 pos = boss.floor.posRot(tileNum + posInTile, out rad, 0.25f);
         // Sideways offset is perpendicular to the track heading.
-        float rrr = (90 - rad) * Mathf.Deg2Rad;
+        float sideAngle = (90 - rad) * Mathf.Deg2Rad;
         transform.position = pos + new Vector3(0, boss.jumpHeight, 0)
-            + new Vector3(side * Mathf.Cos(rrr), 0, side * Mathf.Sin(rrr));
+            + new Vector3(side * Mathf.Cos(sideAngle), 0, side * Mathf.Sin(sideAngle));
         transform.rotation = Quaternion.Euler(0, 270 + rad + 10 * Mathf.Sin(boss.wiggle), 0);
         if (boss.shake > 0.05f) transform.rotation = transform.rotation * Quaternion.Euler(boss.shake * 30 * Mathf.Sin(boss.time * 1113),
                 0, boss.shake * 30 * Mathf.Cos(boss.time * 947));

@@ -12,7 +12,7 @@ class PopOutAndDie : MonoBehaviour {
   public virtual void Start () {
     scale = gameObject.transform.localScale;
     // A random start phase keeps several pieces from pulsing in step.
-    t = (float) UnityEngine.Random.Range (0f, 0.75f);
+    t = UnityEngine.Random.Range (0f, 0.75f);
   }
 
   public virtual void FixedUpdate () {
@@ -70,7 +70,7 @@ class PopIn : MonoBehaviour {
   public Vector3 scale;
 
   public void Start () {
-    t = 4 - (float) UnityEngine.Random.Range (0f, 0.75f);
+    t = 4 - UnityEngine.Random.Range (0f, 0.75f);
   }
 
   public void FixedUpdate () {

@@ -18,7 +18,7 @@ public class PuffMover : MonoBehaviour
 		r = Random.Range(0f, 360f);
 		o = Random.Range(-2f, 2f);
 		s = Random.Range(0.1f, 0.5f);
-		m  = ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material;
+		m  = base.gameObject.GetComponent<MeshRenderer>().material;
 		m.SetColor("_TintColor", Color.white);
 	}
 

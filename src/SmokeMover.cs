@@ -28,7 +28,7 @@ public class SmokeMover : MonoBehaviour
 	{
 		// Reading .material gives this object its own material instance, so the tint fade does not
 		// touch other puffs.
-		m  = ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material;
+		m  = base.gameObject.GetComponent<MeshRenderer>().material;
 		m.SetColor("_TintColor", col);
 		v += vel * Random.insideUnitSphere * 0.01f;
 		v.y += 0.05f * vel;
@@ -48,7 +48,7 @@ public class SmokeMover : MonoBehaviour
 			return;
 		}
 		// Alpha runs from 49/50 down to 1/50 as t counts down.
-		m.SetColor("_TintColor", new Color(col.r, col.g, col.b, (float)t / 50f));
+		m.SetColor("_TintColor", new Color(col.r, col.g, col.b, t / 50f));
 		base.transform.position += v;
 		// Rotation is reset before LookAt so the roll added on the next line does not build up
 		// across frames.

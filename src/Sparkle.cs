@@ -19,7 +19,7 @@ public class Sparkle : MonoBehaviour
 
 	public void Init(Vector3 p, Vector3 vel, float power, Color c)
 	{
-		m  = ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material;
+		m  = base.gameObject.GetComponent<MeshRenderer>().material;
 		m.SetColor("_TintColor", c);
 		col = c;
 		base.transform.position = p;

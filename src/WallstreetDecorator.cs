@@ -90,7 +90,7 @@ public class WallstreetDecorator
             for (int i = Random.Range(1, 3); i > 0; i--) {
                 // Each sheet is raised 0.02 above the last so stacked sheets do not z-fight.
                 p.y += 0.02f;
-                t.AddMesh(p + new Vector3(Random.Range(-0.7f, 0.7f), 0, Random.Range(-0.7f, 0.7f)), q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), Random.Range(0, 2) == 0 ? WallstreetDecoPaper1Prefab : WallstreetDecoPaper2Prefab);
+                t.AddMesh(p + new Vector3(Random.Range(-0.7f, 0.7f), 0, Random.Range(-0.7f, 0.7f)), q * Quaternion.Euler(0, Random.Range(0, 360), 0), Random.Range(0, 2) == 0 ? WallstreetDecoPaper1Prefab : WallstreetDecoPaper2Prefab);
             }
         }
     }
@@ -106,37 +106,37 @@ public class WallstreetDecorator
         switch (Random.Range(0, 16)) {
         case 0:
                 p += new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoCoolerPrefab);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoCoolerPrefab);
             break;
         case 1:
                 p += new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoCopierPrefab);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoCopierPrefab);
             break;
         case 2:
                 p += new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
                 // The small plant is scaled to twice its size.
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), plant).transform.localScale = new Vector3(2, 2, 2);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), plant).transform.localScale = new Vector3(2, 2, 2);
             break;
         case 3:
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), plant2).transform.localScale = new Vector3(0.75f, 0.75f, 1);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), plant2).transform.localScale = new Vector3(0.75f, 0.75f, 1);
             break;
         case 4:
         case 5:
         case 6:
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoBoardPrefab);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoBoardPrefab);
             break;
         case 7:
                 p += new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoHangerPrefab);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoHangerPrefab);
             break;
         case 8:
                 p += new Vector3(Random.Range(-0.3f, 0.3f), 0, Random.Range(-0.3f, 0.3f));
-                t.AddMesh(p, q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), lamp);
+                t.AddMesh(p, q * Quaternion.Euler(0, Random.Range(0, 360), 0), lamp);
             break;
         default:
                 // Desks face roughly sideways, 80 to 99 degrees, or that plus 180, so they line up
                 // across the slot with some jitter.
-                q *= Quaternion.Euler(0, (float)(Random.Range(80, 100) + 180 * Random.Range(0, 2)), 0);
+                q *= Quaternion.Euler(0, Random.Range(80, 100) + 180 * Random.Range(0, 2), 0);
                 t.AddMesh(p, q, WallstreetDecoDesk1Prefab);
                 // The second desk part is sunk by up to 0.6 to vary its height.
                 t.AddMesh(p + new Vector3(0, Random.Range(-0.6f, 0), 0), q, WallstreetDecoDesk2Prefab);
@@ -150,16 +150,16 @@ public class WallstreetDecorator
     public void AddDeco2(Tile t, Vector3 p, Vector3 dx, Vector3 dz, Quaternion q, bool room = false) {
         switch (Random.Range(0, 16)) {
         case 0:
-                t.AddMesh(p + dx, q * Quaternion.Euler(0, (float)Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
-                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, (float)Random.Range(-110, -70), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + dx, q * Quaternion.Euler(0, Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, Random.Range(-110, -70), 0), WallstreetDecoChairPrefab);
             break;
         case 1:
-                t.AddMesh(p + 2 * dx, q * Quaternion.Euler(0, (float)Random.Range(-30, 30), 0), WallstreetDecoCouchPrefab);
+                t.AddMesh(p + 2 * dx, q * Quaternion.Euler(0, Random.Range(-30, 30), 0), WallstreetDecoCouchPrefab);
             break;
         case 2:
-                t.AddMesh(p + 1 * dx, q * Quaternion.Euler(0, (float)Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
-                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, (float)Random.Range(-45, 45), 0), WallstreetDecoTablePrefab);
-                t.AddMesh(p + 2.5f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoPaper2Prefab);
+                t.AddMesh(p + 1 * dx, q * Quaternion.Euler(0, Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, Random.Range(-45, 45), 0), WallstreetDecoTablePrefab);
+                t.AddMesh(p + 2.5f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoPaper2Prefab);
             break;
         default:
             // Room extras are allowed only when room is true and then only half the time;
@@ -195,15 +195,15 @@ public class WallstreetDecorator
         // Deco2 5.
         switch (Random.Range(0, 12)) {
         case 0:
-                t.AddMesh(p + dx, q * Quaternion.Euler(0, (float)Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
-                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, (float)Random.Range(-15, 15), 0), WallstreetDecoTablePrefab);
-                t.AddMesh(p + 5 * dx, q * Quaternion.Euler(0, (float)Random.Range(-110, -70), 0), WallstreetDecoChairPrefab);
-                t.AddMesh(p + 2.6f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoPaper1Prefab);
-                t.AddMesh(p + 3.4f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, (float)Random.Range(0, 360), 0), WallstreetDecoPaper2Prefab);
+                t.AddMesh(p + dx, q * Quaternion.Euler(0, Random.Range(70, 110), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + 3 * dx, q * Quaternion.Euler(0, Random.Range(-15, 15), 0), WallstreetDecoTablePrefab);
+                t.AddMesh(p + 5 * dx, q * Quaternion.Euler(0, Random.Range(-110, -70), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + 2.6f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoPaper1Prefab);
+                t.AddMesh(p + 3.4f * dx + new Vector3(0, 0.63f, 0), q * Quaternion.Euler(0, Random.Range(0, 360), 0), WallstreetDecoPaper2Prefab);
             break;
         case 1:
-                t.AddMesh(p + 2 * dx, q * Quaternion.Euler(0, (float)Random.Range(20, 30), 0), WallstreetDecoCouchPrefab);
-                t.AddMesh(p + 5 * dx, q * Quaternion.Euler(0, (float)Random.Range(-80, -40), 0), WallstreetDecoChairPrefab);
+                t.AddMesh(p + 2 * dx, q * Quaternion.Euler(0, Random.Range(20, 30), 0), WallstreetDecoCouchPrefab);
+                t.AddMesh(p + 5 * dx, q * Quaternion.Euler(0, Random.Range(-80, -40), 0), WallstreetDecoChairPrefab);
             break;
         case 2:
         case 3:
