@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level17 is defined in this file, Level16Skirmish.cs.
+/// Level17 is defined in this file; its floor and decorators are in Level17Decorators.cs.
 /// </summary>
 public class Level17 : Level
 {
