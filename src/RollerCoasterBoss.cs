@@ -31,9 +31,9 @@ public class RollerCoasterBoss : AbstractJumpingBoss
 		}
 		Vector3 p = this.floor.posRot(this.tileNum + this.pos, out this.rot, 0.25f);
 		// Pitch is taken from the height change over the last half tile.
-		Vector3 behind = this.floor.pos(this.tileNum + this.pos - 0.5f);
+		Vector3 behindPos = this.floor.pos(this.tileNum + this.pos - 0.5f);
 		// Rise over 1.5 units, converted to degrees.
-		float pitch = Mathf.Atan((p.y - behind.y) / 1.5f) * Mathf.Rad2Deg;
+		float pitch = Mathf.Atan((p.y - behindPos.y) / 1.5f) * Mathf.Rad2Deg;
 		base.transform.position = p + new Vector3(0f, this.jumpHeight, 0f);
 		base.transform.rotation = Quaternion.Euler(-90f, this.rot, 0f) * Quaternion.Euler(0f, pitch, 0f);
 		if (this.shake > 0.05f)
